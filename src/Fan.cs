@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Fan : MonoBehaviour {
+	public Cmain main;
+	
+	void Start () {
+		
+	}
+	
+	
+	
+	void Update () {
+	}
+}
