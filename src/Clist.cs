@@ -3,7 +3,6 @@ using System.Collections;
 using pumpkin.display;
 using pumpkin.events;
 using pumpkin.text;
-public delegate void myHnd (int num);
 
 public class Clist : MovieClipOverlayCameraBehaviour {
  	

@@ -658,6 +658,7 @@ public class Clogo : MonoBehaviour {
 			break;
 		case AlertViewStyle.Guest_Confirm :
 			if(alertView.buttonIndex == GlobalData.ALERTVIEW_OK) {
+				setDefaultData();
 				JsonData.Instance.curCharacter = JsonCommon.Item.itemCodeA0001;
 				JsonData.Instance.curWeapon = JsonCommon.Item.itemCodeC0001;
 				

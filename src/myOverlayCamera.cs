@@ -9,8 +9,6 @@ using pumpkin.events;
 using pumpkin.display;
 using pumpkin.text;
 
-using JsonResponseHandler = JsonResponseHandlerTemplate<ResponseData>;
-using JsonRequestHandler = JsonRequestHandlerTemplate<ResponseData>;
 
 
 public class myOverlayCamera : MovieClipOverlayCameraBehaviour {

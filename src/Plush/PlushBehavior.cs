@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Plush {
+	public class PlushBehavior : MonoBehaviour {
+	}
+}

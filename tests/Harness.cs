@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// Puts the engine stand-in and the game's statics back as a new process has them, with an empty
+// data folder (or the given one, for a restart), for one test.
+static class Harness
+{
+	static List<(FieldInfo field, object value)> initial;
+
+	public static string Fresh(Local nation = Local.China, string dataPath = null)
+	{
+		Host.DataPath = dataPath ?? Directory.CreateTempSubdirectory("runner-test").FullName;
+		Host.Reset();
+		if (initial == null) {
+			initial = new List<(FieldInfo, object)>();
+			foreach (Type t in typeof(Clogo).Assembly.GetTypes())
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !t.IsGenericTypeDefinition && (!f.IsInitOnly || f.FieldType.IsArray))
+						initial.Add((f, f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null)));
+		}
+		foreach ((FieldInfo f, object v) in initial)
+			if (f.IsInitOnly) Array.Copy((Array)v, (Array)f.GetValue(null), ((Array)v).Length);
+			else f.SetValue(null, v is Array a ? a.Clone() : v);
+		Localized.currentNation = nation;
+		typeof(Localized).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		return Host.DataPath;
+	}
+
+	// Boots the start's scenes as the player does and runs the given commands, returning what they print.
+	public static string Play(Local nation, params string[] commands)
+	{
+		Example.Start.Boot(nation);
+		return Run(commands);
+	}
+
+	public static string Run(params string[] commands)
+	{
+		var o = new System.Text.StringBuilder();
+		foreach (string c in commands) o.Append(Example.Start.Command(c));
+		return o.ToString();
+	}
+}
