@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class JsonCommon
 {
-    public static readonly string SERVER_URL = "http://203.0.113.10:8080";
+    public static readonly string SERVER_URL = System.Environment.GetEnvironmentVariable("SERVER_URL") ?? "http://203.0.113.10:8080";
     public static readonly string SECRET_KEY = "YOUR_SECRET_KEY";
     public static readonly string TRIPLE_DES_SECRET_KEY = "YOUR_TRIPLE_DES_KEY_HERE";
 	public static readonly string URL_GameInfo = SERVER_URL + "/banana/common/gameInfo";

@@ -11,7 +11,7 @@ public class MainExchange : MonoBehaviour
 	public Transform But_Exchange;
 	public Transform Input;
 
-	private  String url="http://exchange.example/dongdong.do?codeid=";
+	private  String url=Environment.GetEnvironmentVariable("EXCHANGE_URL") ?? "http://exchange.example/dongdong.do?codeid=";
 	
 	void Awake()
 	{

@@ -1,6 +1,6 @@
 // Stand-in for the game server and the exchange-code server: answers every JsonCommon.URL_* endpoint (POSTed form,
 // fields 3DES-encrypted as GlobalFunction.encrypted3Des does) with {"code": n, "value": ...} exactly as
-// JsonRequestHandler/JsonData read it, and GET /dongdong.do?codeid=CODE as MainExchange reads it. State is in memory;
+// JsonRequestHandler/JsonData read it, and GET /exchange?codeid=CODE as MainExchange reads it. State is in memory;
 // game info, notices and exchange codes come from the data folder (serverdata/ beside the program).
 using System;
 using System.Collections.Generic;
@@ -63,7 +63,7 @@ namespace StubServer
         }
 
         public string BaseUrl => "http://127.0.0.1:" + Port;             // SERVER_URL
-        public string ExchangeUrl => BaseUrl + "/dongdong.do?codeid=";    // EXCHANGE_URL (MainExchange.url)
+        public string ExchangeUrl => BaseUrl + "/exchange?codeid=";    // EXCHANGE_URL (MainExchange.url)
 
         public void Start()
         {
@@ -117,7 +117,7 @@ namespace StubServer
                     using (var r = new StreamReader(req.InputStream, Encoding.UTF8))
                         foreach (var kv in ParseForm(r.ReadToEnd())) form[kv.Key] = kv.Value;
                 JsonNode reply;
-                lock (Gate) reply = path == "/dongdong.do" ? Exchange(form.GetValueOrDefault("codeid")) : Handle(path, form);
+                lock (Gate) reply = path == "/exchange" ? Exchange(form.GetValueOrDefault("codeid")) : Handle(path, form);
                 Log?.WriteLine(req.HttpMethod + " " + path + " -> " + (reply == null ? "404" : (reply["code"] ?? reply["results"])?.ToJsonString()));
                 byte[] body = Encoding.UTF8.GetBytes(reply == null ? "not found" : reply.ToJsonString(Out));
                 res.StatusCode = reply == null ? 404 : 200;
