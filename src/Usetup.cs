@@ -49,6 +49,7 @@ public class Usetup
 						makeBT (mainMC, "closeBT", -1);
 						makeBT (mainMC, "b0", 0);
 						makeBT (mainMC, "b1", 1);
+						for (int i = 2; i <= 5; i++) makeBT (mainMC, "b" + i, i);
 
 						isOpen = true;
 
