@@ -11,6 +11,9 @@ namespace Example
 		/// <summary>uniSWF: MOUSE_DOWN, MOUSE_UP, CLICK on the visible clip at that path.</summary>
 		public static bool Tap(string path) => pumpkin.display.Stage.Tap(path);
 
+		/// <summary>uniSWF: MOUSE_DOWN, the clip that started dragging dropped at (x, y), MOUSE_UP, CLICK.</summary>
+		public static bool Drag(string path, float x, float y) => pumpkin.display.Stage.Drag(path, x, y);
+
 		/// <summary>uniSWF: one line per visible clip ("path" or "path: text").</summary>
 		public static List<string> SwfLines() => pumpkin.display.Stage.Describe();
 

@@ -19,8 +19,12 @@ namespace Example
 		{
 			Host.RegisterScene(GlobalData.SCENE_NAME_LOGO, Logo);
 			Host.RegisterScene(GlobalData.SCENE_NAME_TITLE, Title);
+			Host.RegisterScene("charStore", CharStore);
+			Host.RegisterScene("mapTool2", MapTool2);
+			Host.RegisterScene("ctest", Ctest);
+			Host.RegisterScene("demo", Demo);
 			// Not registered yet (their tasks come later; loading them logs the engine's unknown-scene error):
-			// the game scene (GlobalData's scene-name constant), "charStore", "mapTool2".
+			// the game scene (GlobalData's scene-name constant).
 		}
 
 		// ---------------------------------------------------------------- helpers

@@ -13,12 +13,15 @@ namespace Example
 {
 	/// <summary>
 	/// The player's side. Commands (one a line):
-	/// <c>step [N]</c> frames · <c>wait SECONDS</c> · <c>tap CLIP/PATH</c> (uniSWF) · <c>click OBJECT</c> (NGUI onClick of the
+	/// <c>step [N]</c> frames · <c>wait SECONDS</c> · <c>tap CLIP/PATH</c> (uniSWF; "name[N]": the N-th clip of that name) ·
+	/// <c>drag CLIP/PATH X Y</c> (uniSWF: press, drop the dragged clip at X Y, release) · <c>slide VALUE</c> (the first GUI slider or
+	/// scrollbar of the next OnGUI pass, which is run) · <c>click OBJECT</c> (NGUI onClick of the
 	/// active object by name or path) · <c>send OBJECT METHOD [ARG]</c> (SendMessage; ARG is the rest of the line, a string) ·
 	/// <c>key KEYCODE</c> (pressed for the next frame, which is run) · <c>swipe up|down|left|right</c> · <c>gui LABEL</c> (clicked
 	/// in the next OnGUI pass, which is run) · <c>collide TAG</c> / <c>trigger TAG</c> (the player and the nearest object of that tag
 	/// ahead of it in z; both hear of it) · <c>show</c> · <c>quit</c>. Errors print one line "error: ..." and the run goes on.
-	/// <c>show</c> prints "scene: NAME", one line per visible uniSWF clip ("path" or "path: text"), then for active NGUI objects
+	/// <c>show</c> prints "scene: NAME", one line per visible uniSWF clip ("path" or "path: text"), "gui ..." per element the last
+	/// OnGUI pass drew ("gui button LABEL", "gui text TEXT", ...), then for active NGUI objects
 	/// "label PATH: text", "sprite PATH: spriteName", "toggle PATH: on|off", and "alert: TEXT" while the alert view is up.
 	/// </summary>
 	public static class Start
@@ -110,6 +113,24 @@ namespace Example
 							Host.Step(1);
 							break;
 						}
+					case "drag":
+						{
+							float x = 0, y = 0;
+							if (w.Length < 4 || !float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+								|| !float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+								return Err(o, "drag: needs CLIP/PATH X Y");
+							if (!Hooks.Drag(w[1], x, y)) return Err(o, "drag: no clip at " + w[1]);
+							break;
+						}
+					case "slide":
+						{
+							float v;
+							if (w.Length < 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out v))
+								return Err(o, "slide: needs VALUE");
+							Host.SlideGui(v);
+							Host.Step(1);
+							break;
+						}
 					case "swipe":
 						if (w.Length < 2 || !Hooks.Swipe(w[1].ToLowerInvariant())) return Err(o, "swipe: up|down|left|right");
 						break;
@@ -157,6 +178,7 @@ namespace Example
 		{
 			o.Append("scene: ").Append(Host.CurrentScene).Append('\n');
 			foreach (string s in Hooks.SwfLines()) o.Append(s).Append('\n');
+			foreach (string s in Host.GuiDrawn) o.Append("gui ").Append(s).Append('\n');
 			foreach (GameObject root in Host.Roots())
 				ShowNgui(root.transform, root.name, o);
 			string alert = AlertText();

@@ -2,7 +2,8 @@
 // display lists without SWF art. `new MovieClip("file.swf:symbol")` is a blank clip; a child looked up by a
 // name that is not there is created blank on first lookup (missing art). Clips keep what is set; a playing clip
 // advances one frame per engine frame and ENTER_FRAME is dispatched each frame through every stage (via
-// Host.FrameHook). For the start: Stage.Describe() lists the visible clips, Stage.Tap(path) taps one.
+// Host.FrameHook). For the start: Stage.Describe() lists the visible clips, Stage.Tap(path) taps one and
+// Stage.Drag(path, x, y) drags one.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -209,8 +210,15 @@ namespace pumpkin.display
 		}
 
 		/// <summary>For the start: taps the visible clip at "a/b/c" (names from the stage down, topmost first,
-		/// every stage searched): MOUSE_DOWN, MOUSE_UP, CLICK, each bubbling up to the stage. False when not found.</summary>
-		public static bool Tap(string path)
+		/// every stage searched; "name[N]" is the N-th visible child of that name, from the bottom, 0 first):
+		/// MOUSE_DOWN, MOUSE_UP, CLICK, each bubbling up to the stage. False when not found.</summary>
+		public static bool Tap(string path) => Press(path, null);
+
+		/// <summary>For the start: as Tap, and a clip that started dragging on MOUSE_DOWN is dropped at (x, y)
+		/// before MOUSE_UP.</summary>
+		public static bool Drag(string path, float x, float y) => Press(path, new Vector2(x, y));
+
+		static bool Press(string path, Vector2? to)
 		{
 			string[] segs = (path ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries);
 			if (segs.Length == 0) return false;
@@ -220,6 +228,7 @@ namespace pumpkin.display
 			if (hit == null) return false;
 			foreach (var type in new[] { MouseEvent.MOUSE_DOWN, MouseEvent.MOUSE_UP, MouseEvent.CLICK })
 			{
+				if (type == MouseEvent.MOUSE_UP && to is Vector2 p && hit.dragging) { hit.x = p.x; hit.y = p.y; }
 				var e = new MouseEvent(type);
 				for (DisplayObject o = hit; o != null; o = o.parent) o.dispatchEvent(e);
 			}
@@ -228,10 +237,15 @@ namespace pumpkin.display
 
 		static DisplayObject Find(DisplayObjectContainer c, string[] segs, int at)
 		{
-			for (int i = c.children.Count - 1; i >= 0; i--)
+			string seg = segs[at];
+			int nth = -1, b = seg.IndexOf('[');
+			if (b > 0 && seg.EndsWith("]") && int.TryParse(seg.Substring(b + 1, seg.Length - b - 2), out nth)) seg = seg.Substring(0, b);
+			else nth = -1;
+			var found = c.children.FindAll(ch => ch.visible && ch.PathName == seg);
+			if (nth >= 0) found = nth < found.Count ? new List<DisplayObject> { found[nth] } : new List<DisplayObject>();
+			for (int i = found.Count - 1; i >= 0; i--)
 			{
-				var ch = c.children[i];
-				if (!ch.visible || ch.PathName != segs[at]) continue;
+				var ch = found[i];
 				if (at == segs.Length - 1) return ch;
 				if (ch is DisplayObjectContainer cc)
 				{

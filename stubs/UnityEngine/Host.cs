@@ -23,6 +23,9 @@ namespace UnityEngine
         static HashSet<KeyCode> keysNext = new HashSet<KeyCode>();
         internal static List<string> guiNow = new List<string>();
         static List<string> guiNext = new List<string>();
+        internal static float? slideNow;
+        static float? slideNext;
+        internal static readonly List<string> guiDrawn = new List<string>();
         internal static bool inGUI;
         internal static double time;
         internal static float timeScale = 1f, deltaTime = 1f / 30f;
@@ -62,6 +65,10 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => keysNext.Add(key);
         public static Vector3 MousePosition { get; set; }
         public static void ClickGui(string label) => guiNext.Add(label);
+        /// <summary>In the next OnGUI pass the first slider or scrollbar drawn is moved to this value (within its range).</summary>
+        public static void SlideGui(float value) => slideNext = value;
+        /// <summary>What the last OnGUI pass drew, one line an element ("button LABEL", "slider 0.5", "text 30 FPS", ...).</summary>
+        public static IReadOnlyList<string> GuiDrawn => guiDrawn;
         public static void Post(Action action) { lock (posts) posts.Add(action); }
 
         public static void SendMessageByName(string objectName, string method, object arg) => Post(() =>
@@ -127,7 +134,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
             pendingDestroys.Clear(); timedDestroys.Clear();
             lock (posts) posts.Clear();
-            keysNow.Clear(); keysNext.Clear(); guiNow.Clear(); guiNext.Clear();
+            keysNow.Clear(); keysNext.Clear(); guiNow.Clear(); guiNext.Clear(); slideNow = slideNext = null; guiDrawn.Clear();
             pendingLoad = null; pendingAsync = null; currentScene = null;
             frameCount = 0; time = 0; timeScale = 1f; deltaTime = 1f / 30f;
             MousePosition = Vector3.zero; hasQuit = false; inGUI = false; inFrame = false;
@@ -161,6 +168,8 @@ namespace UnityEngine
                 Each("FixedUpdate");
 
                 guiNow = guiNext; guiNext = new List<string>();
+                slideNow = slideNext; slideNext = null;
+                guiDrawn.Clear();
                 inGUI = true;
                 Each("OnGUI");
                 inGUI = false;

@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine: audio, legacy Animation, Animator, immediate-mode GUI (GUI, GUILayout, Event).
-// Audio and animation keep what they are told (clip, playing flag, parameters); the GUI answers the start's clicks.
+// Audio and animation keep what they are told (clip, playing flag, parameters); the GUI answers the start's clicks and slides
+// and lists what each OnGUI pass draws.
 using System.Collections.Generic;
 using System.Text;
 
@@ -64,15 +65,31 @@ namespace UnityEngine
         public static Event current => Host.inGUI ? repaint : null;
     }
 
-    /// <summary>A button returns true once, in the OnGUI pass after Host.ClickGui(its text); a toggle flips then.</summary>
+    /// <summary>A button returns true once, in the OnGUI pass after Host.ClickGui(its text); a toggle flips then; the first
+    /// slider or scrollbar of the pass after Host.SlideGui takes that value. Each element drawn is listed in Host.GuiDrawn.</summary>
     public static class GUI
     {
         public static Color color { get; set; } = Color.white;
         internal static bool Clicked(string text) => Host.inGUI && text != null && Host.guiNow.Remove(text);
-        public static bool Button(Rect position, string text) => Clicked(text);
-        public static bool Toggle(Rect position, bool value, string text) => Clicked(text) ? !value : value;
-        public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue) => value;
-        public static string TextField(Rect position, string text) => text;
+        internal static T Drawn<T>(T result, string line)
+        {
+            if (Host.inGUI) Host.guiDrawn.Add(color.r == 1 && color.g == 1 && color.b == 1 ? line : line + " " + color);
+            return result;
+        }
+        internal static float Slid(float value, float min, float max, string kind)
+        {
+            if (Host.inGUI && Host.slideNow is float v) { value = Mathf.Clamp(v, min, max); Host.slideNow = null; }
+            return Drawn(value, kind + " " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+        public static bool Button(Rect position, string text) => Drawn(Clicked(text), "button " + text);
+        public static bool Toggle(Rect position, bool value, string text)
+        {
+            bool v = Clicked(text) ? !value : value;
+            return Drawn(v, "toggle " + (string.IsNullOrEmpty(text) ? "" : text + ": ") + (v ? "on" : "off"));
+        }
+        /// <summary>As in Unity, the value runs from leftValue to rightValue - size.</summary>
+        public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue) => Slid(value, leftValue, rightValue - size, "scrollbar");
+        public static string TextField(Rect position, string text) => Drawn(text, "text " + text);
     }
 
     public sealed class GUILayoutOption
@@ -83,9 +100,9 @@ namespace UnityEngine
     public static class GUILayout
     {
         public static GUILayoutOption Width(float width) => new GUILayoutOption();
-        public static bool Button(string text, params GUILayoutOption[] options) => GUI.Clicked(text);
-        public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) => value;
-        public static void Label(string text, params GUILayoutOption[] options) { }
+        public static bool Button(string text, params GUILayoutOption[] options) => GUI.Drawn(GUI.Clicked(text), "button " + text);
+        public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) => GUI.Slid(value, leftValue, rightValue, "slider");
+        public static void Label(string text, params GUILayoutOption[] options) => GUI.Drawn(0, "label " + text);
         public static void BeginArea(Rect screenRect) { }
         public static void EndArea() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }

@@ -183,7 +183,8 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Color color) { }
+        /// <summary>Drawn in an OnGUI pass: listed in Host.GuiDrawn as "texture NAME".</summary>
+        public static void DrawTexture(Rect screenRect, Texture texture, Rect sourceRect, int leftBorder, int rightBorder, int topBorder, int bottomBorder, Color color) => GUI.Drawn(0, "texture " + texture.name);
     }
 
     public class ParticleSystem : Component
