@@ -42,7 +42,8 @@ public class UserUpdate : MonoBehaviour {
 			});
 	}
 	
-	// Private data: SaveData fields, itemData = [characters, items, weapons], flower, coin, banana
+	// Private data: SaveData fields, itemData = [characters, items, weapons], flower, coin, banana,
+	// as Base64 of the JSON (Clogo logs it through showArrayLog, whose AppendFormat throws on braces)
 	public string getPrivateData(){
 		
 		JsonData data = JsonData.Instance;
@@ -69,13 +70,13 @@ public class UserUpdate : MonoBehaviour {
 		privateData[JsonCommon.User.coin] = data.coin;
 		privateData[JsonCommon.User.banana] = data.banana;
 		
-		return privateData.ToJson();
+		return System.Convert.ToBase64String(Encoding.UTF8.GetBytes(privateData.ToJson()));
 	}
 	
 	public void setPrivateDataToSingleTonData(string privateDataString){
 		
 		JsonData data = JsonData.Instance;
-		LitJson.JsonData privateData = LitJson.JsonMapper.ToObject(privateDataString);
+		LitJson.JsonData privateData = LitJson.JsonMapper.ToObject(Encoding.UTF8.GetString(System.Convert.FromBase64String(privateDataString)));
 		
 		data.totalPlay = (int)privateData[JsonCommon.SaveData.totalPlay];
 		data.totalDis = (int)privateData[JsonCommon.SaveData.totalDis];

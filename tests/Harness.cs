@@ -12,6 +12,16 @@ static class Harness
 {
 	static List<(FieldInfo field, object value)> initial;
 
+	// The server stand-in shared by the tests; the game reads SERVER_URL / EXCHANGE_URL once, so they are set first.
+	public static readonly StubServer.GameServer Server = new StubServer.GameServer(0);
+
+	static Harness()
+	{
+		Server.Start();
+		Environment.SetEnvironmentVariable("SERVER_URL", Server.BaseUrl);
+		Environment.SetEnvironmentVariable("EXCHANGE_URL", Server.ExchangeUrl);
+	}
+
 	public static string Fresh(Local nation = Local.China, string dataPath = null)
 	{
 		Host.DataPath = dataPath ?? Directory.CreateTempSubdirectory("runner-test").FullName;
