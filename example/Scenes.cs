@@ -19,8 +19,9 @@ namespace Example
 		{
 			Host.RegisterScene(GlobalData.SCENE_NAME_LOGO, Logo);
 			Host.RegisterScene(GlobalData.SCENE_NAME_TITLE, Title);
+			Host.RegisterScene(GameScene, Game);
 			// Not registered yet (their tasks come later; loading them logs the engine's unknown-scene error):
-			// the game scene (GlobalData's scene-name constant), "charStore", "mapTool2".
+			// "charStore", "mapTool2".
 		}
 
 		// ---------------------------------------------------------------- helpers

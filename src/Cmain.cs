@@ -686,6 +686,8 @@ public class Cmain : MonoBehaviour {
 	}
 	
 	public void destroyEnemy(Transform tr){
+		//Cenemy.calLoca 가 Destroy 전까지 매 프레임 호출하므로 한 번만 처리
+		if(!enemyArr.Contains(tr)) return;
 		mapCtrl.makeItem(tr);
 		enemyArr.Remove(tr);
 		Destroy(tr.gameObject, 1f);
