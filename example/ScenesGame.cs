@@ -6,9 +6,9 @@
 // MainFristResurrection. Art and sounds are blank placeholders.
 //
 // Tags and layers the code reads (Unity's physics is not simulated here: the start's `collide` / `trigger`
-// deliver the contact): the player "man"; obstacles on layer 8 (hills on 9) tagged "obstacle", "hillParent",
-// "mobs" (moving animals), "footHold" (the foothold's "col"), "fan"; the "ground" on layer 10 (which super
-// mode leaves standing); "banana", "item".
+// deliver the contact): the player "man"; obstacles on layer 8 (hills on 9) tagged "obstacle", "child" (a
+// fence's collider), "hillParent", "mobs" (moving animals), "footHold" (the foothold's "col"), "fan"; the
+// "ground" on layer 10 (which super mode leaves standing); "banana", "item".
 using System;
 using System.Linq;
 using System.Reflection;
@@ -70,7 +70,7 @@ namespace Example
 			map.speaker = Prefab("speaker");
 			map.igloo = Prefab("igloo", typeof(Cigloo));
 			map.obstacle_0 = Enumerable.Range(0, 2).Select(i => Obstacle("hill_" + i, 9, "hillParent", 1)).ToArray();
-			map.fences = Enumerable.Range(0, 4).Select(i => Obstacle("fence_" + i, 8, "obstacle", 2)).ToArray();
+			map.fences = Enumerable.Range(0, 4).Select(Fence).ToArray();
 			map.obstacle = Enumerable.Range(0, 17).Select(TrackObstacle).ToArray();
 			map.obstacle_move = Enumerable.Range(0, 3).Select(i => Obstacle("animal_" + i, 8, "mobs", 2, typeof(CmovingObs))).ToArray();
 			map.pBanana = BananaPrefab();
@@ -174,6 +174,20 @@ namespace Example
 			col.center = new Vector3(0f, 1f, 0f);
 			p.AddComponent<Cobstacle>().property = property;
 			foreach (Type t in extra) p.AddComponent(t);
+			return Host.Prefab(p).transform;
+		}
+
+		/// <summary>A fence: Cobstacle whose collider is its child "col" (tagged "child", with Cchild).</summary>
+		static Transform Fence(int i)
+		{
+			GameObject p = Obj("fence_" + i, null, false);
+			p.layer = 8;
+			Cobstacle obs = p.AddComponent<Cobstacle>();
+			obs.property = 2;
+			GameObject col = Tagged("col", p, "child", 8);
+			col.AddComponent<CapsuleCollider>().center = new Vector3(0f, 1f, 0f);
+			col.AddComponent<Cchild>();
+			obs.myChild = new[] { col.transform };
 			return Host.Prefab(p).transform;
 		}
 
