@@ -30,7 +30,7 @@ namespace Example
 			Ccamera ccam = cam.AddComponent<Ccamera>();
 			ccam.ground = Tagged("ground", null, "ground", 10).transform;
 
-			UIManager ui = GameManager();
+			UIManager ui = Managers();
 			ui.MainSettle = SettlePrefab();
 			ui.MainPause = PausePrefab();
 			ui.MainFristResurrection = ResurrectionPrefab();
@@ -79,8 +79,9 @@ namespace Example
 			map.headItems = Enumerable.Range(0, 3).Select(HeadItemPrefab).ToArray();
 		}
 
-		/// <summary>Manager with its helpers in the order they must start (see Title), returning its UIManager.</summary>
-		static UIManager GameManager()
+		/// <summary>Manager with its helpers in the order they must start (as Title builds them; Title can call this),
+		/// returning its UIManager.</summary>
+		static UIManager Managers()
 		{
 			GameObject managerGo = Obj("Manager");
 			managerGo.AddComponent<Manager>();
