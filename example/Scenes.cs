@@ -23,8 +23,7 @@ namespace Example
 			Host.RegisterScene("mapTool2", MapTool2);
 			Host.RegisterScene("ctest", Ctest);
 			Host.RegisterScene("demo", Demo);
-			// Not registered yet (their tasks come later; loading them logs the engine's unknown-scene error):
-			// the game scene (GlobalData's scene-name constant).
+			Host.RegisterScene(GameScene, Game);
 		}
 
 		// ---------------------------------------------------------------- helpers

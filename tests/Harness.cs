@@ -26,6 +26,9 @@ static class Harness
 	{
 		Host.DataPath = dataPath ?? Directory.CreateTempSubdirectory("runner-test").FullName;
 		Host.Reset();
+		// The touch plugin's static events are emptied too, as in a new process (Host.Reset sends no OnDisable).
+		foreach (FieldInfo f in typeof(Gesture).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+			f.SetValue(null, null);
 		if (initial == null) {
 			initial = new List<(FieldInfo, object)>();
 			foreach (Type t in typeof(Clogo).Assembly.GetTypes())
