@@ -26,12 +26,7 @@ namespace Example
 			// FileDataManager.Awake needs; SiginManager.Start registers itself before FileDataManager.Start
 			// loads the save file (which calls siginmanager._initSiginInfo); and all of this runs before
 			// titleOverlayCamera.Start reads Manager._instance.pd.
-			GameObject managerGo = Obj("Manager");
-			managerGo.AddComponent<Manager>();
-			managerGo.AddComponent<SiginManager>();
-			managerGo.AddComponent<FileDataManager>();
-			UIManager uiManager = managerGo.AddComponent<UIManager>();
-			uiManager.MainDialog = MainDialogPrefab().transform;
+			Managers().MainDialog = MainDialogPrefab().transform;
 
 			GameObject uiRoot = UIRoot();
 			TitleNGUIManager ngui = TitleNGUI(uiRoot);
