@@ -66,6 +66,11 @@ public class LobbyTests
 		try { return run() + w; } finally { System.Console.SetOut(old); }
 	}
 
+	class PaidBilling : ChinaBilling
+	{
+		public override void InAppBuyItem(string code) => Answer("_PurchaseSuccess", code);
+	}
+
 	// ---------------------------------------------------------------- China
 
 	[Fact]
@@ -142,10 +147,20 @@ public class LobbyTests
 		Assert.Contains("m_store/buyBT_1/txt: 10\n", shown);   // the flower tab's prices (coins)
 		Assert.Equal(0, JsonData.Instance.totalPlay);
 
+		// A locked character: its unlock page (RoleLibao2); paid, the start panel's character is unlocked (B6).
 		JsonData.Instance.flower = "3";
-		Harness.Run("tap m_store/closeBT", "tap m_start/startBT", "wait 1");
+		shown = Harness.Run("tap m_store/closeBT", "tap m_start/choosePlayer/choosePlayerRightBT", "tap m_start/startBT", "step", "show");
+		Assert.Contains("sprite UI Root/RoleLibao2(Clone)/role: rolelibao_wood", shown);
+		AndroidBridge.Billing = new PaidBilling();
+		try { shown = Harness.Run("click RoleLibao2(Clone)/But_OK", "step 3", "show"); }
+		finally { AndroidBridge.Billing = new ChinaBilling(); }
+		Assert.DoesNotContain("RoleLibao2", shown);
+		Assert.Contains("m_start/charBox/char_1", shown);
+		Assert.Equal(("1", "A0002"), (Item("A0002").level1, JsonData.Instance.curCharacter));
+
+		Harness.Run("tap m_start/startBT", "wait 1");
 		Assert.Contains("screen/loadingMC/bar", Harness.Run("show"));
-		Assert.Equal(("2", 1), (Saved().flower, Saved().totalPlay));
+		Assert.Equal(("2", 1, 1), (Saved().flower, Saved().totalPlay, Saved().curCharacterIntValue));
 		string game = (string)typeof(GlobalData).GetFields().First(f => f.Name.StartsWith("SCEN_NAME_")).GetValue(null);
 		string log = Console(() => Harness.Run("wait 2"));
 		Assert.True(Host.CurrentScene == game || log.Contains("Scene '" + game + "' couldn't be loaded"));
