@@ -47,6 +47,7 @@ namespace Example
 			title.snd_bg = Art.Clip("snd_bg");
 			title.stage = Obj("stage").transform;
 			title.eyeMat = Art.Material("eyeMat");
+			TitlePages(ngui);
 		}
 
 		/// <summary>TitleNGUIManager and the scene views it switches, under "UI Root" (its prefab pages

@@ -14,7 +14,7 @@ namespace Example
 	/// <summary>
 	/// The player's side. Commands (one a line):
 	/// <c>step [N]</c> frames · <c>wait SECONDS</c> · <c>tap CLIP/PATH</c> (uniSWF) · <c>click OBJECT</c> (NGUI onClick of the
-	/// active object by name or path) · <c>send OBJECT METHOD [ARG]</c> (SendMessage; ARG is the rest of the line, a string) ·
+	/// active object by name or path) · <c>send OBJECT METHOD [ARG]</c> (SendMessage; ARG is the rest of the line, a string) · <c>type OBJECT [TEXT]</c> (into an NGUI input) ·
 	/// <c>key KEYCODE</c> (pressed for the next frame, which is run) · <c>swipe up|down|left|right</c> · <c>gui LABEL</c> (clicked
 	/// in the next OnGUI pass, which is run) · <c>collide TAG</c> / <c>trigger TAG</c> (the player and the nearest object of that tag
 	/// ahead of it in z; both hear of it) · <c>show</c> · <c>quit</c>. Errors print one line "error: ..." and the run goes on.
@@ -100,6 +100,16 @@ namespace Example
 							if (go == null) return Err(o, "send: no active object " + p[1]);
 							if (p.Length > 3) go.SendMessage(p[2], p[3].Trim());   // ARG: the rest of the line, as a string
 							else go.SendMessage(p[2]);
+							break;
+						}
+					case "type":
+						{
+							// NGUI's UIInput: what the player types lands in the input's label (its own, or child "Label").
+							string[] p = line.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+							GameObject go = p.Length > 1 ? Find(p[1]) : null;
+							UILabel l = go == null ? null : go.GetComponent<UILabel>() ?? go.transform.Find("Label")?.GetComponent<UILabel>();
+							if (l == null) return Err(o, "type: needs an active input (a UILabel or one in child Label) and TEXT");
+							l.text = p.Length > 2 ? p[2].Trim() : "";
 							break;
 						}
 					case "key":

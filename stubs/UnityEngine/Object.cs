@@ -116,7 +116,7 @@ namespace UnityEngine
             var list = new List<FieldInfo>();
             for (Type x = t; x != null && x != typeof(MonoBehaviour) && x != typeof(Behaviour) && x != typeof(Component) && x != typeof(Object); x = x.BaseType)
                 foreach (var f in x.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    list.Add(f);
+                    if (f.IsPublic || !typeof(MonoBehaviour).IsAssignableFrom(t)) list.Add(f);   // a script's private fields are not serialized: the copy keeps its own initial values
             return fieldCache[t] = list.ToArray();
         }
 
