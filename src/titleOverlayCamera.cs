@@ -170,14 +170,18 @@ public class titleOverlayCamera : MovieClipOverlayCameraBehaviour
 		{
 			if(Manager._instance.pd.isXinshouPack==0)
 			{
-
+				popBack();
+				titleNGUIManager.initPage(Title_Page.Title_Page_XinshouPack);
 			}
 
 		}
 		else if(GlobalData.isPlayedGame)
 		{
 			int carrier = Purchase.getCarrier();
-
+			if(GlobalFunction.Instance.isPlayMainSuperworth)
+			{
+				OnMainSuperworth();
+			}
 		}
 	}
 

@@ -11,6 +11,8 @@ public class LobbyPagesTests : IDisposable
 	{
 		public bool paid;
 		public List<string> asked = new List<string>();
+		public int moreGamesOpened;
+		public override void moreGames() { moreGamesOpened++; }
 		public override void InAppBuyItem(string code)
 		{
 			asked.Add(code);
@@ -34,6 +36,22 @@ public class LobbyPagesTests : IDisposable
 		Harness.Play(Local.China, "wait 4");
 		if (closeSigin) Harness.Run("click MainSigin/But_Close", "step 2");
 		return data;
+	}
+
+	// Back to the lobby in the same run (as after closing a page that reloads it, or after a run).
+	static string Reenter()
+	{
+		Host.LoadScene(GlobalData.SCENE_NAME_TITLE);
+		return Harness.Run("wait 2", "show");
+	}
+
+	// What the player holds: flower, coin, banana, then items B0001-B0004.
+	static int[] Holdings()
+	{
+		var h = new List<int> { int.Parse(D.flower), int.Parse(D.coin), int.Parse(D.banana) };
+		foreach (string code in new[] { "B0001", "B0002", "B0003", "B0004" })
+			h.Add(int.Parse(D.arrayHaveItem.Find(i => i.itemCode == code).level1));
+		return h.ToArray();
 	}
 
 	static void Save() => PlayerPrefsX.SetString(Define.LocalSaveData.PRIVATE_DATA, UserUpdate.Instance.getPrivateData());
@@ -72,6 +90,110 @@ public class LobbyPagesTests : IDisposable
 		Lobby(data);
 		Assert.Equal("100", D.banana);
 		Assert.Contains("Grid/0/1|500|1", Harness.Run("tap screen/board/b0", "step 2", "show"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void LotteryIsFreeOnceADayThenAsksTheBillingAndANewDayIsFreeAgain()
+	{
+		string data = Lobby();
+		int[] before = Holdings();
+		string shown = Harness.Run("tap screen/board/b3", "step 2", "click But_Choujiang", "wait 3", "show");
+		string sprite = shown.Split("ResultShow/rewardIcon: ")[1].Split('\n')[0];
+		int[] after = Holdings();
+		// The sprite names the reward and its amount (Lottery_Reward_<kind>_<n>); exactly that was added.
+		string[] kinds = { "xianhua", "coin_", "banana_", "dunpai", "chongci", "yiliaoxiang", "xiangjiaobaonang" };
+		int k = Array.FindIndex(kinds, sprite.Contains);
+		for (int i = 0; i < 7; i++)
+			Assert.Equal(before[i] + (i == k ? int.Parse(sprite.Substring(sprite.LastIndexOf('_') + 1)) : 0), after[i]);
+		Assert.Contains("MainLottery(Clone)/Reward: " + sprite, shown);
+
+		Harness.Run("click But_Return", "click But_Choujiang", "wait 3");
+		Assert.Equal(new[] { "prize_from_20" }, billing.asked);
+		Assert.Equal(after, Holdings());
+
+		Lobby(data);
+		Assert.Equal(after, Holdings());
+		Assert.Equal(1, Manager._instance.pd.isLottery);
+		Manager._instance.pd.lotteryTime = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
+		Harness.Run("tap screen/board/b3", "step 2", "click But_Choujiang", "wait 3");
+		Assert.Single(billing.asked);
+		Assert.NotEqual(after, Holdings());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ExchangeCodesGiveTheirPropsOnceAndEachFaultShowsItsMessage()
+	{
+		var server = new StubServer.GameServer(0);
+		server.Start();
+		Environment.SetEnvironmentVariable("EXCHANGE_URL", server.ExchangeUrl);
+		try
+		{
+			string data = Lobby();
+			Localized t = Localized.Instance;
+			string Redeem(string code) =>
+				Harness.Run("type Input " + code, "click But_Exchange", "wait 1", "show", "click MainDialog/But_OK", "step");
+
+			Harness.Run("tap screen/board/b2", "step 2");
+			string shown = Redeem("WELCOME2024");
+			Assert.Contains("MainDialog/info: " + t.dialog_duihuansuccess + "  " + t.itemCodeD0001String + "X5", shown);
+			Assert.Equal(new[] { 10, 10, 1000, 1, 1, 1, 1 }, Holdings());
+			Assert.Contains("MainDialog/info: " + t.dialog_duihuamaguoqi, Redeem("WELCOME2024"));
+			Assert.Contains("MainDialog/info: " + t.dialog_duihuamabucunzai, Redeem("NOSUCHCODE"));
+			Assert.Contains("MainDialog/info: " + t.dialog_duihuamageshicuowu, Redeem(""));
+			Assert.Contains("MainDialog/info: " + t.dialog_duihuamageshicuowu, Redeem("BAD-CODE"));
+			server.Stop();
+			Assert.Contains("MainDialog/info: " + t.dialog_weizhicuowu, Redeem("BANANA500"));
+			Assert.Equal(new[] { 10, 10, 1000, 1, 1, 1, 1 }, Holdings());
+
+			Lobby(data);
+			Assert.Equal(new[] { 10, 10, 1000, 1, 1, 1, 1 }, Holdings());
+			Assert.Empty(Host.Exceptions);
+		}
+		finally
+		{
+			server.Stop();
+			Environment.SetEnvironmentVariable("EXCHANGE_URL", null);
+		}
+	}
+
+	[Fact]
+	public void SignInOpensOnEnteringPaysTheDayOnceAndThenTheNewPlayerPackOpensInstead()
+	{
+		string data = Lobby(closeSigin: false);
+		string shown = Harness.Run("tap screen/board/b3", "step", "show");
+		Assert.Contains("sprite UI Root/MainSigin/ShanshuoObj/1: Effect_shankuang_", shown);
+		Assert.DoesNotContain("MainLottery", shown);
+
+		shown = Harness.Run("click But_GetReward", "step", "show");
+		Assert.Equal("10", D.flower);
+		Assert.Equal(1, Manager._instance.pd.siginCount);
+		Assert.Contains("MainSigin/Dialog/DialogButton", shown);
+		Assert.Contains("screen/stat/flower/txt: 10", Harness.Run("click DialogButton", "step", "show"));
+		Assert.Contains("MainLottery(Clone)/But_Choujiang", Harness.Run("tap screen/board/b3", "step", "show"));
+
+		data = Lobby(data, closeSigin: false);
+		shown = Harness.Run("show");
+		Assert.DoesNotContain("MainSigin/", shown);
+		Assert.Contains("XinshouPack(Clone)/But_GetReward", shown);
+		Assert.Equal("10", D.flower);
+		Assert.Equal(1, Manager._instance.pd.siginCount);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void MoreShowsAndHidesItsButtonsAboutOpensAndClosesMoreGamesReachesTheBilling()
+	{
+		Lobby();
+		Assert.Contains("morebut&aboutbut/aboutButton", Harness.Run("click But_More", "show"));
+		Assert.DoesNotContain("aboutButton", Harness.Run("click But_More", "show"));
+		Harness.Run("click But_More", "click moregameButton");
+		Assert.Equal(1, billing.moreGamesOpened);
+		Assert.Contains("MainAbout/But_X", Harness.Run("click aboutButton", "step", "show"));
+		string shown = Harness.Run("click MainAbout/But_X", "step", "show");
+		Assert.DoesNotContain("MainAbout", shown);
+		Assert.Contains("sprite UI Root/But_More", shown);
 		Assert.Empty(Host.Exceptions);
 	}
 }
