@@ -115,7 +115,7 @@ public class Manager : MonoBehaviour
             case "unlock_ping_from_12":
                 GlobalData.isBuyRoleOnMain = false;
                
-                if (_titleOverlayCamera.startMC.unlockplayerIsfromMain)
+                if (_titleOverlayCamera.startMC.unlockplayerIsfromMain || RoleLibao2._instance != null)
                 {
                     _titleOverlayCamera.startMC.unlockplayerIsfromMain = false;
                     _titleOverlayCamera.startMC.UnlockPlayer();

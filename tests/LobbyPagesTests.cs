@@ -16,8 +16,12 @@ public class LobbyPagesTests : IDisposable
 		public override void InAppBuyItem(string code)
 		{
 			asked.Add(code);
-			if (paid) Answer("_PurchaseSuccess", code);
-			else base.InAppBuyItem(code);
+			if (!paid) { base.InAppBuyItem(code); return; }
+			// Paid after the payment screen has been up half a second (the game's dialogs take 0.1 s to let go).
+			float at = Time.time + 0.5f;
+			Action answer = null;
+			answer = () => { if (Time.time < at) Host.Post(answer); else Answer("_PurchaseSuccess", code); };
+			Host.Post(answer);
 		}
 	}
 
@@ -53,6 +57,10 @@ public class LobbyPagesTests : IDisposable
 			h.Add(int.Parse(D.arrayHaveItem.Find(i => i.itemCode == code).level1));
 		return h.ToArray();
 	}
+
+	// Character levels "level1/level2" and weapon levels, in order.
+	static string Levels() =>
+		string.Join(" ", D.arrayHaveCharacter.ConvertAll(c => c.level1 + "/" + c.level2)) + " | " + string.Join(" ", D.arrayHaveWeapon.ConvertAll(w => w.level1));
 
 	static void Save() => PlayerPrefsX.SetString(Define.LocalSaveData.PRIVATE_DATA, UserUpdate.Instance.getPrivateData());
 
@@ -194,6 +202,73 @@ public class LobbyPagesTests : IDisposable
 		string shown = Harness.Run("click MainAbout/But_X", "step", "show");
 		Assert.DoesNotContain("MainAbout", shown);
 		Assert.Contains("sprite UI Root/But_More", shown);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void UnpaidPurchasesAskForTheirCodesGiveNothingAndReleaseTheLobby()
+	{
+		Lobby();
+		int[] held = Holdings();
+		string levels = Levels();
+		Host.MousePosition = new Vector3(600, 500, 0);   // taps on a carousel move it right
+		Harness.Run("tap m_start/onekeyLevelupBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "step 5",
+			"tap m_start/choosePlayer/choosePlayerRightBT", "tap m_start/unlockPlayerBT_3", "step",
+			"click RoleLibao2(Clone)/But_OK", "step", "click But_OKAll", "step", "click RoleLibao2(Clone)/But_Close", "step 5",
+			"tap screen/stat/banana", "step", "tap m_store/buyBT_0", "step", "click ShopBuyDialog(Clone)/But_OK", "step 5",
+			"tap m_store/bt_2", "tap m_store/buyBT_3", "step", "click ShopBuyDialog(Clone)/But_OK", "step 5", "tap m_store/closeBT", "step",
+			"tap m_start/charBT", "step", "tap m_board/m_char/char", "tap m_board/m_char/buyBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "step 5",
+			"tap m_board/bt_1", "step", "tap m_board/m_weapone/oneKeyUnlockWeaponBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "step 5",
+			"tap m_board/m_weapone/weapone", "tap m_board/m_weapone/buyBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "step 5",
+			"tap m_board/closeBT", "step");
+		TitleNGUIManager._instance.initPage(Title_Page.Title_Page_MainJuhuasuan);
+		Harness.Run("step", "click MainJuhuasuan(Clone)/But_OK", "step 2", "click MainJuhuasuan(Clone)/But_Close", "step");
+		TitleNGUIManager._instance.initPage(Title_Page.Title_Page_RoleLibao1);
+		Harness.Run("step", "click RoleLibao1(Clone)/But_OK", "step 2", "click RoleLibao1(Clone)/But_Close", "step", "tap m_board/closeBT", "step");
+		Reenter();
+		Harness.Run("click XinshouPack(Clone)/But_GetReward", "step 2", "click XinshouPack(Clone)/But_Close", "step");
+		(GlobalData.isPlayedGame, GlobalFunction.Instance.isPlayMainSuperworth) = (true, true);
+		Reenter();
+		Harness.Run("click MainSuperworth/But_OK", "step 2", "click MainSuperworth/But_Close", "step");
+
+		Assert.Equal(new[] { "onekey_fulllevel_for_monkey_from_20", "unlock_wood_from_3", "unlock_allrole_from_25", "banana_5000_from_2",
+			"coin_600_from_30", "unlock_wood_from_3", "onekey_fulllevel_for_banana_from_6", "unlock_coconut_from_2", "cost_effective_from_5",
+			"unlock_allrole_from_25", "newuser_gift_from_3", "hyper_gift_from_10" }, billing.asked);
+		Assert.Equal(held, Holdings());
+		Assert.Equal(levels, Levels());
+		Assert.Equal(0, Manager._instance.pd.isXinshouPack);
+		Assert.Contains("MainLottery(Clone)/But_Choujiang", Harness.Run("tap screen/board/b3", "step", "show"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PaidStoreCharacterAndWeaponCodesGiveWhatTheyPromiseToTheSaveAndTheHud()
+	{
+		string data = Lobby();
+		billing.paid = true;
+		Host.MousePosition = new Vector3(600, 500, 0);
+		string shown = Harness.Run("tap screen/stat/banana", "step", "tap m_store/buyBT_0", "step", "click ShopBuyDialog(Clone)/But_OK", "wait 1",
+			"tap m_store/bt_2", "tap m_store/buyBT_2", "step", "click ShopBuyDialog(Clone)/But_OK", "wait 1", "tap m_store/closeBT", "step", "show");
+		Assert.Contains("screen/stat/banana/txt: 5000", shown);
+		Assert.Contains("screen/stat/coin/txt: 140", shown);
+
+		Harness.Run("tap m_start/onekeyLevelupBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "wait 1");
+		Assert.Equal("30/30 -1/0 -1/0 -1/0 -1/0 | 1 -1 -1", Levels());
+		Harness.Run("tap m_start/choosePlayer/choosePlayerRightBT", "tap m_start/unlockPlayerBT_3", "step", "click RoleLibao2(Clone)/But_OK", "wait 1");
+		Assert.Equal("A0002", D.curCharacter);
+		// B6: the start button on a locked character opens the same page; a paid unlock there unlocks that character.
+		Harness.Run("tap m_start/choosePlayer/choosePlayerRightBT", "tap m_start/startBT", "step", "click RoleLibao2(Clone)/But_OK", "wait 1");
+		Assert.Equal("30/30 1/0 1/0 -1/0 -1/0 | 1 -1 -1", Levels());
+
+		Harness.Run("tap m_start/charBT", "step", "tap m_board/m_char/char",
+			"tap m_board/m_char/RMBunlockBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "wait 1",
+			"tap m_start/weaponeBT", "step", "tap m_board/m_weapone/oneKeyUnlockWeaponBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "wait 1",
+			"tap m_board/m_weapone/weapone", "tap m_board/m_weapone/buyBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "wait 1");
+		Assert.Equal("30/30 1/0 1/0 1/1 -1/0 | 3 1 -1", Levels());
+
+		Lobby(data);
+		Assert.Equal("30/30 1/0 1/0 1/1 -1/0 | 3 1 -1", Levels());
+		Assert.Equal(new[] { 5, 140, 5000 }, Holdings()[..3]);
 		Assert.Empty(Host.Exceptions);
 	}
 }
