@@ -6,7 +6,7 @@ using Xunit;
 // The lobby's NGUI pages and purchases (China): missions, lottery, exchange, sign-in, paid packs, more/about.
 public class LobbyPagesTests : IDisposable
 {
-	// The billing stand-in, recording what is asked; paid only when a test says so.
+	// The billing stand-in as tests use it: it records what is asked and pays only when a test says so.
 	class Billing : ChinaBilling
 	{
 		public bool paid;
@@ -42,7 +42,7 @@ public class LobbyPagesTests : IDisposable
 		return data;
 	}
 
-	// Back to the lobby in the same run (as after closing a page that reloads it, or after a run).
+	// Back to the lobby in the same run (as when a run ends).
 	static string Reenter()
 	{
 		Host.LoadScene(GlobalData.SCENE_NAME_TITLE);
@@ -265,10 +265,58 @@ public class LobbyPagesTests : IDisposable
 			"tap m_start/weaponeBT", "step", "tap m_board/m_weapone/oneKeyUnlockWeaponBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "wait 1",
 			"tap m_board/m_weapone/weapone", "tap m_board/m_weapone/buyBT", "step", "click UnlockBuyDialog(Clone)/But_OK", "wait 1");
 		Assert.Equal("30/30 1/0 1/0 1/1 -1/0 | 3 1 -1", Levels());
+		// All roles from the start panel's pack: the last locked one unlocked, 60 coins for each other owned one.
+		Harness.Run("tap m_board/closeBT", "step", "tap m_start/choosePlayer/choosePlayerRightBT", "tap m_start/unlockPlayerBT_12", "step",
+			"click RoleLibao2(Clone)/But_OKAll", "wait 1");
+		Assert.Equal("30/30 1/0 1/0 1/1 1/1 | 3 1 -1", Levels());
+		Assert.Equal(4, D.curCharacterIntValue);
 
 		Lobby(data);
-		Assert.Equal("30/30 1/0 1/0 1/1 -1/0 | 3 1 -1", Levels());
-		Assert.Equal(new[] { 5, 140, 5000 }, Holdings()[..3]);
+		Assert.Equal("30/30 1/0 1/0 1/1 1/1 | 3 1 -1", Levels());
+		Assert.Equal(new[] { 5, 320, 5000 }, Holdings()[..3]);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PaidPacksAndTheSecondLotteryDrawGiveWhatTheyPromise()
+	{
+		string data = Lobby();
+		billing.paid = true;
+		TitleNGUIManager._instance.initPage(Title_Page.Title_Page_MainJuhuasuan);
+		Harness.Run("step", "click MainJuhuasuan(Clone)/But_OK", "wait 1");
+		Assert.Equal(new[] { 5, 60, 5000, 0, 0, 0, 0 }, Holdings());
+		D.arrayHaveCharacter[1].level1 = "2";
+		TitleNGUIManager._instance.initPage(Title_Page.Title_Page_RoleLibao1);
+		Harness.Run("step", "click RoleLibao1(Clone)/But_OK", "wait 1", "tap m_board/closeBT", "step");
+		Assert.Equal("1/1 2/0 1/1 1/1 1/1 | 1 -1 -1", Levels());
+		Assert.Equal("120", D.coin);
+
+		string shown = Reenter();
+		Assert.Contains("XinshouPack(Clone)/But_GetReward", shown);
+		Harness.Run("click XinshouPack(Clone)/But_GetReward", "wait 1");
+		Assert.Equal(new[] { 5, 140, 5000, 2, 2, 2, 2 }, Holdings());
+		Assert.Equal(1, Manager._instance.pd.isXinshouPack);
+		Assert.DoesNotContain("XinshouPack", Reenter());
+
+		(GlobalData.isPlayedGame, GlobalFunction.Instance.isPlayMainSuperworth) = (true, true);
+		Assert.Contains("MainSuperworth/But_OK", Reenter());
+		Assert.False(GlobalFunction.Instance.isPlayMainSuperworth);
+		shown = Harness.Run("click MainSuperworth/But_OK", "wait 1", "show");
+		Assert.Equal(new[] { 5, 190, 5000, 7, 7, 7, 7 }, Holdings());
+		Assert.Contains("screen/stat/coin/txt: 190", shown);
+		Assert.DoesNotContain("MainSuperworth", shown);
+
+		Harness.Run("tap screen/board/b3", "step", "click But_Choujiang", "wait 3", "click But_Return");
+		int[] once = Holdings();
+		Harness.Run("click But_Choujiang", "wait 4");
+		Assert.NotEqual(once, Holdings());
+		Assert.Equal(new[] { "cost_effective_from_5", "unlock_allrole_from_25", "newuser_gift_from_3", "hyper_gift_from_10", "prize_from_20" }, billing.asked);
+
+		int[] held = Holdings();
+		Lobby(data);
+		Assert.Equal(held, Holdings());
+		Assert.Equal("1/1 2/0 1/1 1/1 1/1 | 1 -1 -1", Levels());
+		Assert.Equal(1, Manager._instance.pd.isXinshouPack);
 		Assert.Empty(Host.Exceptions);
 	}
 }
