@@ -133,8 +133,10 @@ public class LobbyPagesTests : IDisposable
 	[Fact]
 	public void ExchangeCodesGiveTheirPropsOnceAndEachFaultShowsItsMessage()
 	{
+		// A server of its own, stopped at the end (the game reads EXCHANGE_URL as each exchange page is built).
 		var server = new StubServer.GameServer(0);
 		server.Start();
+		string shared = Environment.GetEnvironmentVariable("EXCHANGE_URL");
 		Environment.SetEnvironmentVariable("EXCHANGE_URL", server.ExchangeUrl);
 		try
 		{
@@ -162,7 +164,7 @@ public class LobbyPagesTests : IDisposable
 		finally
 		{
 			server.Stop();
-			Environment.SetEnvironmentVariable("EXCHANGE_URL", null);
+			Environment.SetEnvironmentVariable("EXCHANGE_URL", shared);
 		}
 	}
 
