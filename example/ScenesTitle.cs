@@ -55,11 +55,8 @@ namespace Example
 		{
 			TitleNGUIManager ngui = Obj("TitleNGUIManager", uiRoot).AddComponent<TitleNGUIManager>();
 
-			ngui.dailyCheckView = Obj("DailyCheckView", uiRoot, false);
-			ngui.rankingView = Obj("RankingView", uiRoot, false);
-			ngui.inviteView = Obj("InviteView", uiRoot, false);
+			KakaoViews(uiRoot, ngui);
 			ngui.recMessageView = Obj("RecMessageView", uiRoot, false);
-			ngui.passRankView = Obj("PassRankView", uiRoot, false);
 			ngui.MainSuperworth = Obj("MainSuperworth", uiRoot, false);
 			ngui.MainSigin = MainSiginView(uiRoot);
 			ngui.MainAbout = MainAboutView(uiRoot);
