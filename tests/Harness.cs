@@ -12,10 +12,23 @@ static class Harness
 {
 	static List<(FieldInfo field, object value)> initial;
 
+	// The server stand-in shared by the tests; the game reads SERVER_URL / EXCHANGE_URL once, so they are set first.
+	public static readonly StubServer.GameServer Server = new StubServer.GameServer(0);
+
+	static Harness()
+	{
+		Server.Start();
+		Environment.SetEnvironmentVariable("SERVER_URL", Server.BaseUrl);
+		Environment.SetEnvironmentVariable("EXCHANGE_URL", Server.ExchangeUrl);
+	}
+
 	public static string Fresh(Local nation = Local.China, string dataPath = null)
 	{
 		Host.DataPath = dataPath ?? Directory.CreateTempSubdirectory("runner-test").FullName;
 		Host.Reset();
+		// The touch plugin's static events are emptied too, as in a new process (Host.Reset sends no OnDisable).
+		foreach (FieldInfo f in typeof(Gesture).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+			f.SetValue(null, null);
 		if (initial == null) {
 			initial = new List<(FieldInfo, object)>();
 			foreach (Type t in typeof(Clogo).Assembly.GetTypes())
