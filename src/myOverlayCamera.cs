@@ -596,6 +596,7 @@ public class myOverlayCamera : MovieClipOverlayCameraBehaviour {
         }
 			
 		UserUpdate.Instance.setPrivateDataToSingleTonData(privateData);
+		JsonData.Instance.banana = (int.Parse(JsonData.Instance.banana)+tempBanana).ToString();
 		Debug.Log("UserInfoUpdate : \n" + log);
 
 		JsonRequestHandler.Instance.UserMoneyUpdate(jsonUserMoneyUpdateComplete, jsonUserMoneyUpdateError);
@@ -609,7 +610,6 @@ public class myOverlayCamera : MovieClipOverlayCameraBehaviour {
 	private void jsonUserMoneyUpdateComplete()
 	{
 		Debug.Log("jsonUserMoneyUpdateComplete Success!");
-		JsonData.Instance.banana = (int.Parse(JsonData.Instance.banana)+tempBanana).ToString();
 		print (" zhe li you  zeng jia de xiang jia?????? ==== "+tempBanana);
 		JsonRequestHandler.Instance.UserUpdatePlayTime(jsonUserUpdatePlayTimeComplete, jsonUserUpdatePlayTimeError);
 	}
