@@ -45,6 +45,7 @@ namespace Example
 			title.snd_bg = Art.Clip("snd_bg");
 			title.stage = Obj("stage").transform;
 			title.eyeMat = Art.Material("eyeMat");
+			TitlePages(ngui);
 		}
 
 		/// <summary>TitleNGUIManager and the scene views it switches, under "UI Root" (its prefab pages
@@ -53,11 +54,8 @@ namespace Example
 		{
 			TitleNGUIManager ngui = Obj("TitleNGUIManager", uiRoot).AddComponent<TitleNGUIManager>();
 
-			ngui.dailyCheckView = Obj("DailyCheckView", uiRoot, false);
-			ngui.rankingView = Obj("RankingView", uiRoot, false);
-			ngui.inviteView = Obj("InviteView", uiRoot, false);
+			KakaoViews(uiRoot, ngui);
 			ngui.recMessageView = Obj("RecMessageView", uiRoot, false);
-			ngui.passRankView = Obj("PassRankView", uiRoot, false);
 			ngui.MainSuperworth = Obj("MainSuperworth", uiRoot, false);
 			ngui.MainSigin = MainSiginView(uiRoot);
 			ngui.MainAbout = MainAboutView(uiRoot);
