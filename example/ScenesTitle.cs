@@ -3,15 +3,11 @@
 // "DemoOverlayCamera" (titleOverlayCamera + Cloading); TitleNGUIManager with its scene views under
 // "UI Root"; moreaboutManager; the alert view and the main camera.
 //
-// Laid out so other files can add views and prefabs: each NGUI page has its own small method, and the
-// builders of the other lobby pages hook in with one call line in TitleNGUI, after the fields set here
-// (they may replace any of them). Built here: the sign-in and about views, and minimal prefabs of the
-// paid dialogs the lobby panels open (ShopBuyDialog, UnlockBuyDialog, RoleLibao2: TitlePrefabs).
-// Not built here (left null or blank; nothing on the panels' paths uses them): the prefabs
-// _MainMissionPrefab, _MainLotteryPrefab, _MainExchangePrefab, _RoleLibao1Prefab, _MainJuhuasuanPrefab,
-// _XinshouPackPrefab; the contents and components of the views dailyCheckView, rankingView, inviteView,
-// recMessageView, passRankView, MainSuperworth; UIManager.MainSettle / MainPause / MainFristResurrection
-// (pages of the game scene, which holds its own Manager).
+// Each NGUI page has its own small method; the other lobby pages come from their own files, hooked in here
+// with one call line each: KakaoViews (ScenesTitleKakao.cs: daily check, ranking/invite, pass views) and
+// TitlePages (ScenesTitlePages.cs: the prefab pages and MainSuperworth; called last, so its fields win).
+// Not built: the received-message view's contents (no script); UIManager.MainSettle / MainPause /
+// MainFristResurrection (pages of the game scene, which holds its own Manager).
 using UnityEngine;
 
 namespace Example
@@ -60,8 +56,6 @@ namespace Example
 			ngui.MainSigin = MainSiginView(uiRoot);
 			ngui.MainAbout = MainAboutView(uiRoot);
 			ngui.coconut = Sprite("coconut", uiRoot, "coconut").gameObject;
-			TitlePrefabs(ngui);
-			// Builders of the other pages hook in here (one call line each).
 
 			MoreAbout(uiRoot, ngui);
 			return ngui;
@@ -114,36 +108,6 @@ namespace Example
 			about.But_OK = Plain("But_OK", view).transform;
 			about.But_X = Plain("But_X", view).transform;
 			return view;
-		}
-
-		/// <summary>The paid dialogs the lobby panels open, minimal: the store's ShopBuyDialog, the boards'
-		/// UnlockBuyDialog and the locked character's RoleLibao2 (each its component, its buttons and sprites).</summary>
-		static void TitlePrefabs(TitleNGUIManager ngui)
-		{
-			GameObject p = Obj("ShopBuyDialog", null, false);
-			ShopBuyDialog shop = p.AddComponent<ShopBuyDialog>();
-			shop.But_OK = Plain("But_OK", p).transform;
-			shop.But_Close = Plain("But_Close", p).transform;
-			shop.info = Sprite("info", p, "");
-			shop.price = Sprite("price", p, "");
-			ngui._ShopBuyDialogPrefab = Host.Prefab(p).transform;
-
-			p = Obj("UnlockBuyDialog", null, false);
-			UnlockBuyDialog unlock = p.AddComponent<UnlockBuyDialog>();
-			unlock.But_OK = Plain("But_OK", p).transform;
-			unlock.But_Close = Plain("But_Close", p).transform;
-			unlock.info = Sprite("info", p, "");
-			unlock.price = Sprite("price", p, "");
-			ngui._UnlockBuyDiaogPrefab = Host.Prefab(p).transform;
-
-			p = Obj("RoleLibao2", null, false);
-			RoleLibao2 role = p.AddComponent<RoleLibao2>();
-			role.But_OK = Plain("But_OK", p).transform;
-			role.But_OKAll = Plain("But_OKAll", p).transform;
-			role.But_Close = Plain("But_Close", p).transform;
-			role.role = Sprite("role", p, "");
-			role.priceSprite = Sprite("priceSprite", p, "");
-			ngui._RoleLibao2Prefab = Host.Prefab(p).transform;
 		}
 
 		/// <summary>UIManager.MainDialog: the message dialog prefab (MainDialog; But_Close, But_OK, info).</summary>

@@ -13,7 +13,7 @@ namespace Example
 {
 	/// <summary>
 	/// The player's side. Commands (one a line):
-	/// <c>step [N]</c> frames · <c>wait SECONDS</c> · <c>tap CLIP/PATH</c> (uniSWF; "name[N]": the N-th clip of that name) ·
+	/// <c>step [N]</c> frames · <c>wait SECONDS</c> · <c>tap CLIP/PATH [X Y]</c> (uniSWF; "name[N]": the N-th clip of that name; X Y: the finger's screen position) ·
 	/// <c>drag CLIP/PATH X Y</c> (uniSWF: press, drop the dragged clip at X Y, release) · <c>slide VALUE</c> (the first GUI slider or
 	/// scrollbar of the next OnGUI pass, which is run) · <c>click OBJECT</c> (NGUI onClick of the
 	/// active object by name or path) · <c>send OBJECT METHOD [ARG]</c> (SendMessage; ARG is the rest of the line, a string) · <c>type OBJECT [TEXT]</c> (into an NGUI input) ·
@@ -84,9 +84,15 @@ namespace Example
 							break;
 						}
 					case "tap":
-						if (rest.Length == 0) return Err(o, "tap: needs CLIP/PATH");
-						if (!Hooks.Tap(rest)) return Err(o, "tap: no clip at " + rest);
-						break;
+						{
+							if (rest.Length == 0) return Err(o, "tap: needs CLIP/PATH");
+							float x, y;   // optional: where on the screen the finger is (Input.mousePosition)
+							if (w.Length == 4 && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+								&& float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+							{ Host.MousePosition = new Vector3(x, y, 0); rest = w[1]; }
+							if (!Hooks.Tap(rest)) return Err(o, "tap: no clip at " + rest);
+							break;
+						}
 					case "click":
 						{
 							if (rest.Length == 0) return Err(o, "click: needs OBJECT");

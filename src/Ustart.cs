@@ -513,7 +513,6 @@ public class Ustart
                     if (int.Parse(ji.level1) < 0)
                     {
                         GlobalData.isNotButtoChangeChar = true;
-                        unlockplayerIsfromMain = true;
 
                         mparent.popBack();
                         mparent.titleNGUIManager.initPage(Title_Page.Title_Page_RoleLibao2);

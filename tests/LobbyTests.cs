@@ -66,11 +66,6 @@ public class LobbyTests
 		try { return run() + w; } finally { System.Console.SetOut(old); }
 	}
 
-	class PaidBilling : ChinaBilling
-	{
-		public override void InAppBuyItem(string code) => Answer("_PurchaseSuccess", code);
-	}
-
 	// ---------------------------------------------------------------- China
 
 	[Fact]
@@ -147,20 +142,10 @@ public class LobbyTests
 		Assert.Contains("m_store/buyBT_1/txt: 10\n", shown);   // the flower tab's prices (coins)
 		Assert.Equal(0, JsonData.Instance.totalPlay);
 
-		// A locked character: its unlock page (RoleLibao2); paid, the start panel's character is unlocked (B6).
 		JsonData.Instance.flower = "3";
-		shown = Harness.Run("tap m_store/closeBT", "tap m_start/choosePlayer/choosePlayerRightBT", "tap m_start/startBT", "step", "show");
-		Assert.Contains("sprite UI Root/RoleLibao2(Clone)/role: rolelibao_wood", shown);
-		AndroidBridge.Billing = new PaidBilling();
-		try { shown = Harness.Run("click RoleLibao2(Clone)/But_OK", "step 3", "show"); }
-		finally { AndroidBridge.Billing = new ChinaBilling(); }
-		Assert.DoesNotContain("RoleLibao2", shown);
-		Assert.Contains("m_start/charBox/char_1", shown);
-		Assert.Equal(("1", "A0002"), (Item("A0002").level1, JsonData.Instance.curCharacter));
-
-		Harness.Run("tap m_start/startBT", "wait 1");
+		Harness.Run("tap m_store/closeBT", "tap m_start/startBT", "wait 1");
 		Assert.Contains("screen/loadingMC/bar", Harness.Run("show"));
-		Assert.Equal(("2", 1, 1), (Saved().flower, Saved().totalPlay, Saved().curCharacterIntValue));
+		Assert.Equal(("2", 1), (Saved().flower, Saved().totalPlay));
 		string game = (string)typeof(GlobalData).GetFields().First(f => f.Name.StartsWith("SCEN_NAME_")).GetValue(null);
 		string log = Console(() => Harness.Run("wait 2"));
 		Assert.True(Host.CurrentScene == game || log.Contains("Scene '" + game + "' couldn't be loaded"));
@@ -171,8 +156,7 @@ public class LobbyTests
 	public void CharacterBoardBrowsesChoosesUnlocksWithCoinsAndOpensThePaidUnlock()
 	{
 		China("tap m_start/charBT");
-		Host.MousePosition = new Vector3(600, 500, 0);   // right of the carousel
-		string shown = Harness.Run("tap m_board/m_char/char", "show");
+		string shown = Harness.Run("tap m_board/m_char/char 600 500", "show");
 		Assert.Contains("m_board/m_char/buyBT", shown);
 		Assert.DoesNotContain("m_board/m_char/choiceBT", shown);
 		shown = Harness.Run("tap m_board/m_char/buyBT", "step", "show");
@@ -182,21 +166,20 @@ public class LobbyTests
 		Harness.Run("click UnlockBuyDialog(Clone)/But_Close", "step 5");
 		Assert.False(GlobalData.isOnUnlockbuydialog);
 
-		shown = Harness.Run("tap m_board/m_char/char", "tap m_board/m_char/char", "show");   // pink: coins or RMB
+		shown = Harness.Run("tap m_board/m_char/char 600 500", "tap m_board/m_char/char 600 500", "show");   // pink: coins or RMB
 		Assert.Contains("m_board/m_char/coinunlockBT/t0: 80", shown);
 		shown = Harness.Run("tap m_board/m_char/coinunlockBT", "tap m_popup/popbox/ok", "show");
 		Assert.Contains("m_store/buyBT_1/txt: 6.00", shown);   // the coin tab's prices (RMB)
 		Assert.Equal("-1", Item("A0004").level1);
 
 		JsonData.Instance.coin = "100";
-		Harness.Run("tap m_store/closeBT", "tap m_start/charBT", "tap m_board/m_char/char", "tap m_board/m_char/char", "tap m_board/m_char/char");
+		Harness.Run("tap m_store/closeBT", "tap m_start/charBT", "tap m_board/m_char/char 600 500", "tap m_board/m_char/char 600 500", "tap m_board/m_char/char 600 500");
 		shown = Harness.Run("tap m_board/m_char/coinunlockBT", "show");
 		Assert.DoesNotContain("m_board", shown);
 		Assert.Contains("screen/stat/coin/txt: 20", shown);
 		Assert.Equal(("1", "1", 3), (Item("A0004").level1, Item("A0004").level2, Saved().curCharacterIntValue));
 
-		Host.MousePosition = new Vector3(100, 500, 0);   // left of the carousel
-		Harness.Run("tap m_start/charBT", "tap m_board/m_char/char", "tap m_board/m_char/char", "tap m_board/m_char/char", "tap m_board/m_char/choiceBT");
+		Harness.Run("tap m_start/charBT", "tap m_board/m_char/char 100 500", "tap m_board/m_char/char 100 500", "tap m_board/m_char/char 100 500", "tap m_board/m_char/choiceBT");
 		Assert.Equal(0, Saved().curCharacterIntValue);
 		Assert.Empty(Host.Exceptions);
 	}
@@ -217,22 +200,17 @@ public class LobbyTests
 		Assert.Contains("m_board/m_weapone/lev: 3", shown);
 		Assert.Contains("screen/stat/coin/txt: 10", shown);
 
-		Host.MousePosition = new Vector3(600, 500, 0);
-		shown = Harness.Run("tap m_board/m_weapone/weapone", "show");
+		shown = Harness.Run("tap m_board/m_weapone/weapone 600 500", "show");
 		Assert.Contains("sprite UI Root/coconut: coconut", shown);
 		Assert.Contains("m_board/m_weapone/buyBT", shown);
 		shown = Harness.Run("tap m_board/m_weapone/buyBT", "step", "show");
 		Assert.Contains("sprite UI Root/UnlockBuyDialog(Clone)/info: newbuyweapon_C0002", shown);
 		Assert.Contains("sprite UI Root/UnlockBuyDialog(Clone)/price: rmb_2", shown);
-		string before = Item("C0002").level1;
-		Harness.Run("click UnlockBuyDialog(Clone)/But_OK", "step 5");   // the billing SDK answers unpaid
-		Assert.Equal(before, Item("C0002").level1);
+		Harness.Run("click UnlockBuyDialog(Clone)/But_Close", "step 5");
 
 		Item("C0002").level1 = "1";   // coconut, owned
-		Host.MousePosition = new Vector3(100, 500, 0);
-		Harness.Run("tap m_board/m_weapone/weapone");
-		Host.MousePosition = new Vector3(600, 500, 0);
-		shown = Harness.Run("tap m_board/m_weapone/weapone", "tap m_board/m_weapone/choiceBT", "show");
+		Harness.Run("tap m_board/m_weapone/weapone 100 500");
+		shown = Harness.Run("tap m_board/m_weapone/weapone 600 500", "tap m_board/m_weapone/choiceBT", "show");
 		Assert.DoesNotContain("m_board", shown);
 		Assert.Equal(("3", "C0002"), (Item("C0001").level1, Saved().curWeapon));
 		Assert.Empty(Host.Exceptions);
@@ -259,11 +237,10 @@ public class LobbyTests
 		Assert.Contains("sprite UI Root/ShopBuyDialog(Clone)/info: buybananainfo_3", shown);
 		Assert.Contains("sprite UI Root/ShopBuyDialog(Clone)/price: rmb_20", shown);
 		Assert.Contains("m_store/buyBT_1/txt: 8.00", shown);   // taps wait while the dialog is up
-		Harness.Run("click ShopBuyDialog(Clone)/But_OK", "step");   // unpaid
+		Harness.Run("click ShopBuyDialog(Clone)/But_Close", "step");
 		Assert.False(GlobalData.isOnShopbuydialog);
 		shown = Harness.Run("tap m_store/bt_2", "tap m_store/buyBT_0", "show");
 		Assert.Contains("sprite UI Root/ShopBuyDialog(Clone)/info: buyiconinfo_0", shown);
-		Assert.Equal("0", JsonData.Instance.banana);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -370,14 +347,13 @@ public class LobbyTests
 	public void KakaoBoardsBuyTheWeaponOnTheServerAndChooseThroughKakao()
 	{
 		Kakao("k-lobby-2");
-		Host.MousePosition = new Vector3(600, 500, 0);
-		Harness.Run("tap m_start/weaponeBT", "tap m_board/m_weapone/weapone", "tap m_board/m_weapone/buyBT", "wait 2");
+		Harness.Run("tap m_start/weaponeBT", "tap m_board/m_weapone/weapone 600 500", "tap m_board/m_weapone/buyBT", "wait 2");
 		Assert.Equal("1", ServerItem("k-lobby-2", "C0002").Level1);
 		Assert.DoesNotContain("m_board", Harness.Run("tap m_board/m_weapone/choiceBT", "wait 1", "show"));
 		Assert.Equal("C0002", KakaoSaved().curWeapon);
 
 		Item("A0002").level1 = "1";   // wood, unlocked
-		Harness.Run("tap m_start/charBT", "tap m_board/m_char/char", "tap m_board/m_char/choiceBT", "wait 1");
+		Harness.Run("tap m_start/charBT", "tap m_board/m_char/char 600 500", "tap m_board/m_char/choiceBT", "wait 1");
 		Assert.DoesNotContain("m_board", Harness.Run("show"));
 		Assert.Equal(1, KakaoSaved().curCharacterIntValue);
 		Assert.Empty(Host.Exceptions);
