@@ -44,6 +44,19 @@ static class Harness
 		return Host.DataPath;
 	}
 
+	// Kakao: a fresh data folder (or the given one) for the stand-in's local account KAKAO_USER_ID = kakaoId.
+	public static string FreshKakao(string kakaoId, string dataPath = null)
+	{
+		Environment.SetEnvironmentVariable("KAKAO_USER_ID", kakaoId);
+		return Fresh(Local.Korea, dataPath);
+	}
+
+	// The server stand-in's account for that Kakao id (null when it has none).
+	public static StubServer.User ServerUser(string id) { lock (Server.Gate) return Server.Users.GetValueOrDefault(id); }
+
+	// How `show` prints the alert with that text.
+	public static string Alert(string text) => "alert: " + text.Replace("\n", "\\n");
+
 	// Boots the start's scenes as the player does and runs the given commands, returning what they print.
 	public static string Play(Local nation, params string[] commands)
 	{

@@ -5,6 +5,7 @@ using System.Text.Json.Nodes;
 using StubServer;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 // The game scene in Kakao mode against the shared server stand-in: consumables bought in the lobby with the server's
 // bananas are spent one each through ItemUpdate (G1, T4), and the results go to Kakao and the server (G11).
@@ -16,8 +17,7 @@ public class KakaoGameTests
 	/// <summary>A fresh Kakao player whose server account holds the given bananas, signed in, in the lobby, tutorial seen.</summary>
 	static string Lobby(string kakaoId, string bananas)
 	{
-		Environment.SetEnvironmentVariable("KAKAO_USER_ID", kakaoId);
-		string data = Harness.Fresh(Local.Korea);
+		string data = FreshKakao(kakaoId);
 		lock (Harness.Server.Gate)
 			Harness.Server.Users[kakaoId] = new User { KakaoNo = kakaoId, Name = "player", Flower = "5", Coin = "0", Banana = bananas };
 		Harness.Play(Local.Korea, Login);
@@ -25,7 +25,6 @@ public class KakaoGameTests
 		return data;
 	}
 
-	static User ServerUser(string id) { lock (Harness.Server.Gate) return Harness.Server.Users[id]; }
 	static string Level(string id, string code) { lock (Harness.Server.Gate) return Harness.Server.Items.Single(i => i.KakaoNo == id && i.ItemCode == code).Level1; }
 
 	[Fact]

@@ -6,6 +6,7 @@ using System.Text.Json.Nodes;
 using StubServer;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 // The lobby's Kakao pages against the shared server stand-in: daily attendance (T19), the rank-pass brag (T20),
 // friend invites (T21) and the mission view.
@@ -17,16 +18,7 @@ public class KakaoLobbyTests
 	// Back to the lobby in the same run (the character store returns there): a later friends load.
 	static readonly string[] Reenter = { "send Ctitle goCharStore", "wait 1", "send CcharStore backClick", "wait 3", "show" };
 
-	static string Fresh(string kakaoId, string data = null)
-	{
-		Environment.SetEnvironmentVariable("KAKAO_USER_ID", kakaoId);
-		return Harness.Fresh(Local.Korea, data);
-	}
-
-	static string Alert(string text) => "alert: " + text.Replace("\n", "\\n");
 	static string Day(int i) => "toggle UI Root/DailyCheckView/Grid/DailyCheckCell(Clone)/" + i + ": ";
-	static User ServerUser(string id) { lock (Harness.Server.Gate) return Harness.Server.Users[id]; }
-
 	// The Kakao account's private data (Base64 of the save JSON, kept as bytes), changed and stored back.
 	static JsonNode Private(string data, Action<JsonNode> change = null)
 	{
@@ -44,7 +36,7 @@ public class KakaoLobbyTests
 	[Fact]
 	public void FirstEntryOfTheDayCountsItOpensAttendanceAndTodaysBananasAreReceivedOnce()
 	{
-		string data = Fresh("k-daily");
+		string data = FreshKakao("k-daily");
 		string shown = Harness.Play(Local.Korea, Login.Append("show").ToArray());
 		Assert.Contains(Day(0) + "on", shown);
 		Assert.Contains(Day(1) + "off", shown);
@@ -59,7 +51,7 @@ public class KakaoLobbyTests
 		Assert.Equal("100", (string)Private(data)["banana"]);
 
 		// A later start the same day: no count, no attendance view.
-		Fresh("k-daily", data);
+		FreshKakao("k-daily", data);
 		shown = Harness.Play(Local.Korea, Restart.Append("show").ToArray());
 		Assert.DoesNotContain("DailyCheckView", shown);
 		Assert.Equal(1, (int)Private(data)["dailyCount"]);
@@ -69,10 +61,10 @@ public class KakaoLobbyTests
 	[Fact]
 	public void AttendanceOnALaterDayCountsOnGivesTheSeventhDaysCoinsAndWrapsAfterSeven()
 	{
-		string data = Fresh("k-week");
+		string data = FreshKakao("k-week");
 		Harness.Play(Local.Korea, Login);
 		Private(data, s => { s["dailyCount"] = 6; s["dailyDate"] = "2000/01/01"; });
-		Fresh("k-week", data);
+		FreshKakao("k-week", data);
 		string shown = Harness.Play(Local.Korea, Restart.Append("show").ToArray());
 		Assert.Contains(Day(6) + "on", shown);
 		shown = Harness.Run("click DailyCheckCell(Clone)/6", "wait 2", "show");
@@ -80,7 +72,7 @@ public class KakaoLobbyTests
 		Assert.Equal("10", ServerUser("k-week").Coin);
 
 		Private(data, s => { s["dailyCount"] = 7; s["dailyDate"] = "2000/01/01"; });
-		Fresh("k-week", data);
+		FreshKakao("k-week", data);
 		shown = Harness.Play(Local.Korea, Restart.Append("show").ToArray());
 		Assert.Contains(Day(0) + "on", shown);
 		Assert.Contains(Day(1) + "off", shown);
@@ -91,7 +83,7 @@ public class KakaoLobbyTests
 	[Fact]
 	public void PassingAFriendOpensThePassViewAndTheBragGivesBananasOrShowsTheKakaoError()
 	{
-		string data = Fresh("k-pass");
+		string data = FreshKakao("k-pass");
 		Harness.Play(Local.Korea, Login.Append("click DailyCheckView/CloseButton").ToArray());
 		KakaoNativeExtension.Instance.updateResult("DEFAULT", 5000, 0, null, null, null, null);
 		string shown = Harness.Run(Reenter);
@@ -121,7 +113,7 @@ public class KakaoLobbyTests
 	[Fact]
 	public void InvitesFromTheRankingViewAreSentCountedRefusedWhenDoneOrUnsupportedAndFiveGiveTheReward()
 	{
-		Fresh("k-invite");
+		FreshKakao("k-invite");
 		string shown = Harness.Play(Local.Korea, Login.Concat(new[] { "click DailyCheckView/CloseButton", "click RankingButton", "click InviteButton", "wait 2", "show" }).ToArray());
 		Assert.Equal(6, shown.Split('\n').Count(l => l.StartsWith("label UI Root/InviteView/Grid/InviteCell(Clone)/name")));
 		Assert.Contains("toggle UI Root/InviteView/Grid/InviteCell(Clone)/3003: off", shown);
@@ -149,10 +141,10 @@ public class KakaoLobbyTests
 	[Fact]
 	public void TheMissionViewShowsTheSavedProgressAndACompletedMissionsRewardIsReceived()
 	{
-		string data = Fresh("k-mission");
+		string data = FreshKakao("k-mission");
 		Harness.Play(Local.Korea, Login);
 		Private(data, s => s["totalDis"] = 600);
-		Fresh("k-mission", data);
+		FreshKakao("k-mission", data);
 		string shown = Harness.Play(Local.Korea, Restart.Concat(new[] { "click MissionButton", "wait 2", "show" }).ToArray());
 		Assert.Contains("toggle UI Root/MissionView/Grid/MissionCell(Clone)/1: on", shown);
 		Assert.Contains("toggle UI Root/MissionView/Grid/MissionCell(Clone)/2: off", shown);

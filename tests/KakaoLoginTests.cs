@@ -5,6 +5,7 @@ using System.Linq;
 using StubServer;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 // Korea sign-in with Kakao against the shared server stand-in (Harness.Server): the account bootstrap with
 // notices (L3, L5), the token-cache restart, the Http_Error path, and a pending withdrawal at login (L4).
@@ -13,16 +14,6 @@ public class KakaoLoginTests
 	static readonly string[] Login = { "wait 2", "click KakaoLoginButton", "step", "click ServiceToggle", "click PersonalToggle", "click AgreeButton", "wait 3", "show" };
 	const string Notice1 = "Contents: Welcome! This notice comes from the local server stand-in.";
 	const string Notice2 = "Contents: Daily check and missions give rewards. Have a good run!";
-
-	static string Fresh(string kakaoId, string data = null)
-	{
-		Environment.SetEnvironmentVariable("KAKAO_USER_ID", kakaoId);
-		return Harness.Fresh(Local.Korea, data);
-	}
-
-	static string Alert(string text) => "alert: " + text.Replace("\n", "\\n");
-
-	static User ServerUser(string id) { lock (Harness.Server.Gate) return Harness.Server.Users.GetValueOrDefault(id); }
 
 	static string[] ServerLogs(string id) { lock (Harness.Server.Gate) return Harness.Server.Logs.Where(l => l.KakaoNo == id).Select(l => l.Type).ToArray(); }
 
@@ -36,7 +27,7 @@ public class KakaoLoginTests
 	[Fact]
 	public void KakaoLoginCreatesTheAccountShowsBothNoticesOpensTheLobbyAndALaterStartUsesTheTokenCache()
 	{
-		string data = Fresh("k-login");
+		string data = FreshKakao("k-login");
 		string shown = Harness.Play(Local.Korea, Login);
 		Assert.Contains(Notice1, shown);
 		Assert.DoesNotContain(Notice2, shown);
@@ -57,7 +48,7 @@ public class KakaoLoginTests
 		// Later start: no login view, UserInsert answers 101 (no second FirstLogin), the server's money is shown.
 		User u = ServerUser("k-login");
 		lock (Harness.Server.Gate) { u.Flower = "7"; u.Coin = "12"; u.Banana = "345"; }
-		Fresh("k-login", data);
+		FreshKakao("k-login", data);
 		shown = Harness.Play(Local.Korea, "wait 3", "show");
 		Assert.DoesNotContain("KakaoLoginButton", shown);
 		Assert.Contains(Notice1, shown);
@@ -72,7 +63,7 @@ public class KakaoLoginTests
 	[Fact]
 	public void AnUnreachableServerEndsInHttpErrorAndOkReloadsTheLoginScene()
 	{
-		Fresh("k-error");
+		FreshKakao("k-error");
 		Harness.Server.Stop();
 		string shown;
 		try { shown = Harness.Play(Local.Korea, Login); }
@@ -90,7 +81,7 @@ public class KakaoLoginTests
 	[Fact]
 	public void WithdrawalWithinTheCoolTimeCancelUnregistersFromKakaoAndOkCancelsTheWithdrawal()
 	{
-		string data = Fresh("k-wd");
+		string data = FreshKakao("k-wd");
 		Withdrawing("k-wd", DateTimeOffset.UtcNow.AddHours(-1));
 		Assert.Contains(Alert(Localized.Instance.WITHDRAW_CANCEL), Harness.Play(Local.Korea, Login));
 
@@ -113,7 +104,7 @@ public class KakaoLoginTests
 	[Fact]
 	public void WithdrawalPastTheCoolTimeAsksToRejoinAndOkResetsTheProfile()
 	{
-		Fresh("k-rejoin");
+		FreshKakao("k-rejoin");
 		Withdrawing("k-rejoin", DateTimeOffset.UtcNow.AddDays(-2));
 		string shown = Harness.Play(Local.Korea, Login);
 		Assert.Contains(Alert(Localized.Instance.WITHDRAW_REQUEST), shown);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Harness;
 
 // The lobby (titleScene) through the start's builders and commands: its uniSWF panels in China mode, and
 // where a job differs, in Kakao mode against the shared server stand-in (Harness.Server).
@@ -21,16 +22,13 @@ public class LobbyTests
 	// (isOverQiandao); the daily check opens and is closed (its close button sends closeBtnPressed).
 	static void Kakao(string kakaoId)
 	{
-		Environment.SetEnvironmentVariable("KAKAO_USER_ID", kakaoId);
-		Harness.Fresh(Local.Korea);
+		FreshKakao(kakaoId);
 		GlobalData.isOverQiandao = true;
 		Harness.Play(Local.Korea, "wait 2", "click KakaoLoginButton", "step", "click ServiceToggle", "click PersonalToggle",
 			"click AgreeButton", "wait 3", "click NoticeCloseButton", "wait 2", "click NoticeCloseButton", "wait 3",
 			"send TitleNGUIManager closeBtnPressed", "step");
 		Assert.Equal(LoginMode.Kakao, JsonData.Instance.loginMode);
 	}
-
-	static string Alert(string text) => "alert: " + text.Replace("\n", "\\n");
 
 	static JsonData.Item Item(string code) =>
 		JsonData.Instance.arrayHaveCharacter.Concat(JsonData.Instance.arrayHaveItem).Concat(JsonData.Instance.arrayHaveWeapon).First(i => i.itemCode == code);
@@ -55,8 +53,6 @@ public class LobbyTests
 	{
 		lock (Harness.Server.Gate) return Harness.Server.Items.Last(i => i.KakaoNo == id && i.ItemCode == code && i.Status == "Y");
 	}
-
-	static StubServer.User ServerUser(string id) { lock (Harness.Server.Gate) return Harness.Server.Users[id]; }
 
 	static string Console(Func<string> run)
 	{

@@ -33,7 +33,7 @@ public class LoginTests
 		Assert.Contains("alert: " + Localized.Instance.AGREE_TERMS, shown);
 
 		shown = Harness.Run("click button_ok", "step", "click ServiceToggle", "click PersonalToggle", "click AgreeButton", "step", "show");
-		Assert.Contains("alert: " + Localized.Instance.GUEST_CONFIRM.Replace("\n", "\\n"), shown);
+		Assert.Contains(Harness.Alert(Localized.Instance.GUEST_CONFIRM), shown);
 
 		shown = Harness.Run("click button_close", "step", "show");
 		Assert.Contains("KakaoLoginButton", shown);
