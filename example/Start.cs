@@ -55,6 +55,11 @@ namespace Example
 			}
 		}
 
+		// The billing SDK's success answer and what it gives: the player cannot send these, purchases stay with the SDK.
+		static readonly HashSet<string> PaidOnly = new HashSet<string> { "_PurchaseSuccess", "purchaseSuccess", "UstoreBuyBanana",
+			"UstoreBuyCoin", "BuyBananaAtSigin", "BuyCoinAtSigin", "AddJuhuasuan", "UnlockAllRole", "UnlockOneRole",
+			"BuyXinshoulibaoSuccess", "BuySuccess", "BuySuccessTofuhuo", "FufeiSuccess" };
+
 		/// <summary>Runs one command line and returns what it prints (empty for most commands).</summary>
 		public static string Command(string line)
 		{
@@ -105,6 +110,7 @@ namespace Example
 						{
 							string[] p = line.Split((char[])null, 4, StringSplitOptions.RemoveEmptyEntries);
 							if (p.Length < 3) return Err(o, "send: needs OBJECT METHOD [ARG]");
+							if (PaidOnly.Contains(p[2])) return Err(o, "send: " + p[2] + " answers a payment: only the billing SDK sends it");
 							GameObject go = Find(p[1]);
 							if (go == null) return Err(o, "send: no active object " + p[1]);
 							if (p.Length > 3) go.SendMessage(p[2], p[3].Trim());   // ARG: the rest of the line, as a string
