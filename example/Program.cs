@@ -43,6 +43,9 @@ namespace Example
 				}
 			}
 
+			// The servers are the stand-in on this machine unless the settings say otherwise (never the address the code names).
+			if (Environment.GetEnvironmentVariable("SERVER_URL") == null) Environment.SetEnvironmentVariable("SERVER_URL", "http://127.0.0.1:8080");
+			if (Environment.GetEnvironmentVariable("EXCHANGE_URL") == null) Environment.SetEnvironmentVariable("EXCHANGE_URL", "http://127.0.0.1:8080/exchange?codeid=");
 			Start.Boot(nation, scene);
 			Start.Run(Console.In, Console.Out);
 			return 0;
