@@ -22,5 +22,8 @@ namespace Example
 
 		/// <summary>Touch plugin: press, drag and release in that direction.</summary>
 		public static bool Swipe(string dir) => Gesture.Swipe(dir);
+
+		/// <summary>Touch plugin: a pinch (positive: fingers spread).</summary>
+		public static void Pinch(float val) => Gesture.Pinch(val);
 	}
 }

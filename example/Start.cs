@@ -156,6 +156,13 @@ namespace Example
 					case "swipe":
 						if (w.Length < 2 || !Hooks.Swipe(w[1].ToLowerInvariant())) return Err(o, "swipe: up|down|left|right");
 						break;
+					case "pinch":
+						{
+							float v;
+							if (w.Length < 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return Err(o, "pinch: needs VALUE");
+							Hooks.Pinch(v);
+							break;
+						}
 					case "gui":
 						if (rest.Length == 0) return Err(o, "gui: needs LABEL");
 						Host.ClickGui(rest);

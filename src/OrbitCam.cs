@@ -80,5 +80,6 @@ public class OrbitCam : MonoBehaviour
 	void OnPinch(float val)
 	{
 		Debug.Log("111111111111111");
+		zoomSpeed = val * zoomSpeedModifier;
 	}
 }

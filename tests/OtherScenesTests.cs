@@ -245,7 +245,7 @@ public class OtherScenesTests
 	}
 
 	[Fact]
-	public void OrbitCamTurnsWithASwipeAroundItsCentre()
+	public void OrbitCamTurnsWithASwipeAroundItsCentreAndZoomsWithAPinch()
 	{
 		Demo("step");
 		Transform cam = GameObject.Find("OrbitCamera").transform;
@@ -253,6 +253,8 @@ public class OtherScenesTests
 		Harness.Run("swipe right", "step 3");
 		Assert.NotEqual(before.y, cam.rotation.y);
 		Assert.Equal(10f, cam.position.magnitude, 2);   // still 10 from the centre
+		Harness.Run("pinch 300", "step 30");
+		Assert.InRange(cam.position.magnitude, 3f, 9f);   // zoomed in, no nearer than 3
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the touch-input plugin (InputTouches-style Gesture / DragInfo, global namespace): static events
 // the game subscribes to. No touch screen here: Gesture.Swipe(dir) is the start's swipe, raising a press at the
-// screen centre, one drag 100 px in that direction (Unity screen coordinates, y up) and the release.
+// screen centre, one drag 100 px in that direction (Unity screen coordinates, y up) and the release; Gesture.Pinch(val) is
+// the start's pinch.
 using UnityEngine;
 
 public class DragInfo
@@ -44,4 +45,7 @@ public class Gesture
 		onUpE?.Invoke(end);
 		return true;
 	}
+
+	/// <summary>For the start: a pinch; a positive value spreads the fingers.</summary>
+	public static void Pinch(float val) => onPinchE?.Invoke(val);
 }
