@@ -142,9 +142,8 @@ public class LobbyTests
 		Harness.Run("tap m_store/closeBT", "tap m_start/startBT", "wait 1");
 		Assert.Contains("screen/loadingMC/bar", Harness.Run("show"));
 		Assert.Equal(("2", 1), (Saved().flower, Saved().totalPlay));
-		string game = (string)typeof(GlobalData).GetFields().First(f => f.Name.StartsWith("SCEN_NAME_")).GetValue(null);
-		string log = Console(() => Harness.Run("wait 2"));
-		Assert.True(Host.CurrentScene == game || log.Contains("Scene '" + game + "' couldn't be loaded"));
+		Harness.Run("wait 2");
+		Assert.Equal(Example.Scenes.GameScene, Host.CurrentScene);
 		Assert.True(GlobalData.isPlayedGame);
 	}
 

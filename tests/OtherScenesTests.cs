@@ -173,10 +173,9 @@ public class OtherScenesTests
 		InEditor(true, file =>
 		{
 			File.WriteAllText(file, "");   // the editor keeps what it loaded; the save writes it back
-			string log = Logged(() => Harness.Run("gui Test Map", "step"));
+			Harness.Run("gui Test Map", "step");
 			Assert.Equal("24$1@&1@&1@&1@", File.ReadAllText(file));
-			Assert.True(Host.CurrentScene == GlobalData.SCEN_NAME_DOONGDOONG
-				|| log.Contains("Scene '" + GlobalData.SCEN_NAME_DOONGDOONG + "' couldn't be loaded"));
+			Assert.Equal(Example.Scenes.GameScene, Host.CurrentScene);
 		});
 	}
 
