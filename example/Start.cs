@@ -60,6 +60,9 @@ namespace Example
 			"UstoreBuyCoin", "BuyBananaAtSigin", "BuyCoinAtSigin", "AddJuhuasuan", "UnlockAllRole", "UnlockOneRole",
 			"BuyXinshoulibaoSuccess", "BuySuccess", "BuySuccessTofuhuo", "FufeiSuccess" };
 
+		// A number as the player types it (a dot for decimals, whatever the machine's culture).
+		static bool Num(string text, out float value) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
 		/// <summary>Runs one command line and returns what it prints (empty for most commands).</summary>
 		public static string Command(string line)
 		{
@@ -83,7 +86,7 @@ namespace Example
 					case "wait":
 						{
 							float s;
-							if (w.Length < 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out s))
+							if (w.Length < 2 || !Num(w[1], out s))
 								return Err(o, "wait: needs SECONDS");
 							Host.Wait(s);
 							break;
@@ -92,8 +95,8 @@ namespace Example
 						{
 							if (rest.Length == 0) return Err(o, "tap: needs CLIP/PATH");
 							float x, y;   // optional: where on the screen the finger is (Input.mousePosition)
-							if (w.Length == 4 && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-								&& float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+							if (w.Length == 4 && Num(w[2], out x)
+								&& Num(w[3], out y))
 							{ Host.MousePosition = new Vector3(x, y, 0); rest = w[1]; }
 							if (!Hooks.Tap(rest)) return Err(o, "tap: no clip at " + rest);
 							break;
@@ -138,8 +141,8 @@ namespace Example
 					case "drag":
 						{
 							float x = 0, y = 0;
-							if (w.Length < 4 || !float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-								|| !float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+							if (w.Length < 4 || !Num(w[2], out x)
+								|| !Num(w[3], out y))
 								return Err(o, "drag: needs CLIP/PATH X Y");
 							if (!Hooks.Drag(w[1], x, y)) return Err(o, "drag: no clip at " + w[1]);
 							break;
@@ -147,7 +150,7 @@ namespace Example
 					case "slide":
 						{
 							float v;
-							if (w.Length < 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out v))
+							if (w.Length < 2 || !Num(w[1], out v))
 								return Err(o, "slide: needs VALUE");
 							Host.SlideGui(v);
 							Host.Step(1);
@@ -159,7 +162,7 @@ namespace Example
 					case "pinch":
 						{
 							float v;
-							if (w.Length < 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out v)) return Err(o, "pinch: needs VALUE");
+							if (w.Length < 2 || !Num(w[1], out v)) return Err(o, "pinch: needs VALUE");
 							Hooks.Pinch(v);
 							break;
 						}
