@@ -49,6 +49,8 @@ public class UserUpdate : MonoBehaviour {
 		JsonData data = JsonData.Instance;
 		LitJson.JsonData privateData = new LitJson.JsonData();
 		
+		data.mission = getStates(GlobalData.missionIsComplete, GlobalData.missionData);
+		data.dailyCheck = getStates(GlobalData.dailyCheckIsComplete, GlobalData.dailyCheckData);
 		privateData[JsonCommon.SaveData.totalPlay] = data.totalPlay;
 		privateData[JsonCommon.SaveData.totalDis] = data.totalDis;
 		privateData[JsonCommon.SaveData.highScore] = data.highScore;
@@ -91,6 +93,8 @@ public class UserUpdate : MonoBehaviour {
 		data.dailyCheck = getString(privateData, JsonCommon.SaveData.dailyCheck);
 		data.inviteReceive = getString(privateData, JsonCommon.SaveData.inviteReceive);
 		data.inviteLastDate = getString(privateData, JsonCommon.SaveData.inviteLastDate);
+		setStates(data.mission, GlobalData.missionIsComplete);
+		setStates(data.dailyCheck, GlobalData.dailyCheckIsComplete);
 		
 		List<JsonData.Item>[] itemData = LitJson.JsonMapper.ToObject<List<JsonData.Item>[]>(privateData[JsonCommon.SaveData.itemData].ToJson());
 		data.clearItemData();
@@ -101,6 +105,25 @@ public class UserUpdate : MonoBehaviour {
 		data.flower = getString(privateData, JsonCommon.User.flower);
 		data.coin = getString(privateData, JsonCommon.User.coin);
 		data.banana = getString(privateData, JsonCommon.User.banana);
+	}
+	
+	// The mission and daily check states live in the arrays; the save keeps them as "key=state&key=state"
+	private string getStates(int[] states, string[,] keys){
+		StringBuilder sb = new StringBuilder();
+		for(int i = 0; i < states.Length; i++) {
+			sb.AppendFormat(i == 0 ? "{0}={1}" : "&{0}={1}", keys[i, 0], states[i]);
+		}
+		return sb.ToString();
+	}
+	
+	// A string with another number of entries than the array leaves the array as it is
+	private void setStates(string saved, int[] states){
+		string[] splits = string.IsNullOrEmpty(saved) ? new string[0] : saved.Split('&');
+		if(splits.Length == states.Length) {
+			for(int i = 0; i < splits.Length; i++) {
+				states[i] = int.Parse(splits[i].Split('=')[1]);
+			}
+		}
 	}
 	
 	private string getString(LitJson.JsonData privateData, string key){

@@ -55,6 +55,20 @@ public class KakaoLobbyTests
 		shown = Harness.Play(Local.Korea, Restart.Append("show").ToArray());
 		Assert.DoesNotContain("DailyCheckView", shown);
 		Assert.Equal(1, (int)Private(data)["dailyCount"]);
+
+		// A later day: the claimed day stays claimed and the next day's bananas are paid.
+		Private(data, s => s["dailyDate"] = "2026/01/01");
+		FreshKakao("k-daily", data);
+		shown = Harness.Play(Local.Korea, Restart.Concat(new[] { "click DailyCheckCell(Clone)/0", "wait 2", "click DailyCheckCell(Clone)/1", "wait 2", "show" }).ToArray());
+		Assert.Contains(Day(0) + "off", shown);
+		Assert.Contains("screen/stat/banana/txt: 400", shown);
+
+		// After day 7 the days start again: day 1 is offered anew.
+		Private(data, s => { s["dailyDate"] = "2026/01/01"; s["dailyCount"] = 7; s["dailyCheck"] = "0=2&1=2&2=2&3=2&4=2&5=2&6=2"; });
+		FreshKakao("k-daily", data);
+		shown = Harness.Play(Local.Korea, Restart.Append("show").ToArray());
+		Assert.Contains(Day(0) + "on", shown);
+		Assert.Contains(Day(1) + "off", shown);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -154,6 +168,13 @@ public class KakaoLobbyTests
 		Assert.Contains("screen/stat/banana/txt: 500", Harness.Run("click button_ok", "step", "show"));
 		Assert.Equal("500", ServerUser("k-mission").Banana);
 		Assert.Equal("500", (string)Private(data)["banana"]);
+
+		// Claimed stays claimed: the view reopened, then after a restart.
+		Assert.Contains("MissionCell(Clone)/1: off", Harness.Run("click MissionButton", "click MissionButton", "wait 2", "show"));
+		FreshKakao("k-mission", data);
+		shown = Harness.Play(Local.Korea, Restart.Concat(new[] { "click MissionButton", "wait 2", "show" }).ToArray());
+		Assert.Contains("MissionCell(Clone)/1: off", shown);
+		Assert.Contains("screen/stat/banana/txt: 500", Harness.Run("click MissionCell(Clone)/1", "wait 2", "show"));
 		Assert.Empty(Host.Exceptions);
 	}
 }

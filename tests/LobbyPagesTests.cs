@@ -102,6 +102,24 @@ public class LobbyPagesTests : IDisposable
 	}
 
 	[Fact]
+	public void AMissionClaimedInTheMissionViewStaysClaimedAfterARestart()
+	{
+		string data = Lobby();
+		D.totalDis = 600;
+		Save();
+		Lobby(data);
+		Harness.Run("click MissionButton", "wait 2", "click MissionCell(Clone)/1", "step 2");
+		Assert.Equal("500", D.banana);
+
+		Lobby(data);
+		string shown = Harness.Run("click MissionButton", "wait 2", "show");
+		Assert.Contains("MissionCell(Clone)/1: off", shown);
+		Harness.Run("click MissionCell(Clone)/1", "step 2");
+		Assert.Equal("500", D.banana);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void LotteryIsFreeOnceADayThenAsksTheBillingAndANewDayIsFreeAgain()
 	{
 		string data = Lobby();

@@ -43,8 +43,9 @@ public class RulesTests
 		Harness.Fresh();
 		JsonData d = JsonData.Instance;
 		d.totalPlay = 7; d.totalDis = 1234; d.highScore = 5600; d.highDis = 420; d.weeklyDis = 99; d.dailyCount = 3;
-		d.curWeapon = "C0002"; d.curCharacter = "A0003"; d.mission = "m0=1&m1=0"; d.dailyDate = "2026-12-18";
-		d.dailyCheck = "d0=1"; d.inviteReceive = "0=0"; d.inviteLastDate = "0";
+		d.curWeapon = "C0002"; d.curCharacter = "A0003"; d.dailyDate = "2026-12-18";
+		GlobalData.missionIsComplete[1] = GlobalData.MISSION_ALREADY_REWARD; GlobalData.dailyCheckIsComplete[0] = GlobalData.DAILYCHECK_ALREADY_REWARD;
+		d.inviteReceive = "0=0"; d.inviteLastDate = "0";
 		d.flower = "4"; d.coin = "80"; d.banana = "1500";
 		d.clearItemData();
 		d.arrayHaveCharacter.Add(new JsonData.Item { itemCode = "A0001", itemName = "monkey", level1 = "5", level2 = "3" });
@@ -53,6 +54,7 @@ public class RulesTests
 		string saved = UserUpdate.Instance.getPrivateData();
 
 		d.totalPlay = 0; d.highScore = 0; d.curCharacter = "A0001"; d.banana = "0"; d.clearItemData();
+		GlobalData.missionIsComplete[1] = GlobalData.MISSION_ING; GlobalData.dailyCheckIsComplete[0] = GlobalData.DAILYCHECK_ING;
 		UserUpdate.Instance.setPrivateDataToSingleTonData(saved);
 
 		Assert.Equal(saved, UserUpdate.Instance.getPrivateData());
@@ -61,5 +63,7 @@ public class RulesTests
 		Assert.Equal("1500", d.banana);
 		Assert.Equal("5", d.arrayHaveCharacter[0].level1);
 		Assert.Equal("B0002", d.arrayHaveItem[0].itemCode);
+		Assert.Equal(GlobalData.MISSION_ALREADY_REWARD, GlobalData.missionIsComplete[1]);
+		Assert.Equal(GlobalData.DAILYCHECK_ALREADY_REWARD, GlobalData.dailyCheckIsComplete[0]);
 	}
 }
