@@ -296,6 +296,7 @@ public class titleOverlayCamera : MovieClipOverlayCameraBehaviour
 		
 		popBack();
 		titleNGUIManager.initPage(Title_Page.Title_Page_DailyCheck);
+		GlobalData.isOnMainSigin = titleNGUIManager.MainSigin.activeSelf;
 	}
 	
 	void showRankChangeView()

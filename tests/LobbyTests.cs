@@ -23,10 +23,9 @@ public class LobbyTests
 	static void Kakao(string kakaoId)
 	{
 		FreshKakao(kakaoId);
-		GlobalData.isOverQiandao = true;
 		Harness.Play(Local.Korea, "wait 2", "click KakaoLoginButton", "step", "click ServiceToggle", "click PersonalToggle",
 			"click AgreeButton", "wait 3", "click NoticeCloseButton", "wait 2", "click NoticeCloseButton", "wait 3",
-			"send TitleNGUIManager closeBtnPressed", "step");
+			"click DailyCheckView/CloseButton", "step");
 		Assert.Equal(LoginMode.Kakao, JsonData.Instance.loginMode);
 	}
 
