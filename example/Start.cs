@@ -16,7 +16,7 @@ namespace Example
 	/// <c>step [N]</c> frames · <c>wait SECONDS</c> · <c>tap CLIP/PATH [X Y]</c> (uniSWF; "name[N]": the N-th clip of that name; X Y: the finger's screen position) ·
 	/// <c>drag CLIP/PATH X Y</c> (uniSWF: press, drop the dragged clip at X Y, release) · <c>slide VALUE</c> (the first GUI slider or
 	/// scrollbar of the next OnGUI pass, which is run) · <c>click OBJECT</c> (NGUI onClick of the
-	/// active object by name or path) · <c>send OBJECT METHOD [ARG]</c> (SendMessage; ARG is the rest of the line, a string) · <c>type OBJECT [TEXT]</c> (into an NGUI input) ·
+	/// active object by name or path) · <c>send OBJECT METHOD [ARG]</c> (SendMessage; ARG is the rest of the line, as the method's parameter takes it: a number or a string) · <c>type OBJECT [TEXT]</c> (into an NGUI input) ·
 	/// <c>key KEYCODE</c> (pressed for the next frame, which is run) · <c>swipe up|down|left|right</c> · <c>gui LABEL</c> (clicked
 	/// in the next OnGUI pass, which is run) · <c>collide TAG</c> / <c>trigger TAG</c> (the player and the nearest object of that tag
 	/// ahead of it in z; both hear of it) · <c>show</c> · <c>quit</c>. Errors print one line "error: ..." and the run goes on.
@@ -62,6 +62,16 @@ namespace Example
 
 		// A number as the player types it (a dot for decimals, whatever the machine's culture).
 		static bool Num(string text, out float value) => float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
+		/// <summary>ARG (the rest of the line) as the receiving method's one parameter takes it: a number where it wants one, else the string.</summary>
+		static object Arg(GameObject go, string method, string arg)
+		{
+			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
+				foreach (var m in mb.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+					if (mb.gameObject == go && m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsPrimitive)
+						return Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
+			return arg;
+		}
 
 		/// <summary>Runs one command line and returns what it prints (empty for most commands).</summary>
 		public static string Command(string line)
@@ -116,7 +126,7 @@ namespace Example
 							if (PaidOnly.Contains(p[2])) return Err(o, "send: " + p[2] + " answers a payment: only the billing SDK sends it");
 							GameObject go = Find(p[1]);
 							if (go == null) return Err(o, "send: no active object " + p[1]);
-							if (p.Length > 3) go.SendMessage(p[2], p[3].Trim());   // ARG: the rest of the line, as a string
+							if (p.Length > 3) go.SendMessage(p[2], Arg(go, p[2], p[3].Trim()));
 							else go.SendMessage(p[2]);
 							break;
 						}

@@ -251,6 +251,7 @@ public class LobbyPagesTests : IDisposable
 		Reenter();
 		Harness.Run("click MainSuperworth/But_OK", "step 2", "click MainSuperworth/But_Close", "step");
 		Assert.StartsWith("error:", Harness.Run("send Manager _PurchaseSuccess coin_600_from_30", "step"));   // the player cannot answer for the SDK
+		Harness.Run("send Manager _PurchaseFail coin_600_from_30", "step");   // a string argument arrives as one
 
 		Assert.Equal(new[] { "onekey_fulllevel_for_monkey_from_20", "unlock_wood_from_3", "unlock_allrole_from_25", "banana_5000_from_2",
 			"coin_600_from_30", "unlock_wood_from_3", "onekey_fulllevel_for_banana_from_6", "unlock_coconut_from_2", "cost_effective_from_5",

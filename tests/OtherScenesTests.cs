@@ -168,15 +168,21 @@ public class OtherScenesTests
 	}
 
 	[Fact]
-	public void MapEditorTestMapSavesAndAsksForTheGameScene()
+	public void MapEditorFromTheLobbySavesOnTestMapAndARunPlays()
 	{
 		InEditor(true, file =>
 		{
-			File.WriteAllText(file, "");   // the editor keeps what it loaded; the save writes it back
-			Harness.Run("gui Test Map", "step");
-			Assert.Equal("24$1@&1@&1@&1@", File.ReadAllText(file));
+			Harness.Fresh(Local.China);
+			Harness.Play(Local.China, "wait 4", "click MainSigin/But_Close", "step 2", "send DemoOverlayCamera startEdit 0", "wait 2");
+			Assert.Equal("mapTool2", Host.CurrentScene);
+			Harness.Run("tap screen/itemBT[8]", "drag screen/item_8 620 610");
+			File.WriteAllText(file, "");   // the editor keeps what it has; the save writes it back
+			string shown = Harness.Run("gui Test Map", "wait 5", "swipe left", "wait 5", "show");
+			Assert.Equal("24$1@8,1,4&1@&1@&1@", File.ReadAllText(file));
 			Assert.Equal(Example.Scenes.GameScene, Host.CurrentScene);
+			Assert.True(int.Parse(shown.Split("screen/dis: ")[1].Split('\n')[0]) > 50, shown);
 		});
+		Assert.Empty(Host.Exceptions);
 	}
 
 	// ---------------------------------------------------------------- small scripts
