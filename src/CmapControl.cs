@@ -755,7 +755,7 @@ public class CmapControl : MonoBehaviour {
 			Transform _tr = (Transform)cellArr [i];
 
 			if (tr.position.z < _tr.position.z) {
-				cel = (Transform)cellArr [i - 1];
+				cel = i > 0 ? (Transform)cellArr [i - 1] : null;
 				break;
 			}
 		}

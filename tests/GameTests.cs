@@ -309,6 +309,22 @@ public class GameTests
 	}
 
 	[Fact]
+	public void AnEnemyRemovedBehindTheFirstTrackCellDropsNothing()
+	{
+		Lobby();
+		Run();
+		for (int i = 0; i < 30; i++)   // the 40 % drop roll passes for some of them
+		{
+			Transform enemy = new GameObject("enemy").transform;
+			enemy.position = new Vector3(0f, 0f, Me.transform.position.z - 1e6f);
+			Main.enemyArr.Add(enemy);
+			Main.destroyEnemy(enemy);
+			Assert.DoesNotContain(enemy, Main.enemyArr.Cast<Transform>());
+		}
+		Assert.Equal(0, DropItems());
+	}
+
+	[Fact]
 	public void TimeOutOffersTheReviveUnpaidItDiesAndTheResultsAreSaved()
 	{
 		string data = Lobby();
@@ -392,6 +408,14 @@ public class GameTests
 
 		Harness.Run("wait 130", "click But_OK", "step", "wait 3", "click But_Return", "wait 1");
 		Assert.Equal(GlobalData.SCENE_NAME_TITLE, Host.CurrentScene);
+
+		// No flowers left: play again goes home.
+		Harness.Run("click MainSuperworth/But_Close", "step");
+		Run("wait 130", "click But_OK", "step", "wait 3", "click Back");
+		JsonData.Instance.flower = "0";
+		string shown = Harness.Run("click But_Again", "wait 3", "show");
+		Assert.Equal(GlobalData.SCENE_NAME_TITLE, Host.CurrentScene);
+		Assert.Contains("screen/stat/flower/txt: 0\n", shown);
 		Assert.Empty(Host.Exceptions.Select(e => e.ToString().Substring(0, System.Math.Min(400, e.ToString().Length))));
 	}
 

@@ -149,6 +149,7 @@ namespace UnityEngine
             inFrame = true;
             try
             {
+                LoadPending();   // asked for between frames (the player's click): in place before the old scene's scripts run again
                 frameCount++;
                 deltaTime = timeScale / 30f;
                 time += deltaTime;
@@ -176,16 +177,19 @@ namespace UnityEngine
                 guiNow.Clear();
 
                 RunDestroys();
-                if (pendingLoad != null)
-                {
-                    string n = pendingLoad; var op = pendingAsync;
-                    pendingLoad = null; pendingAsync = null;
-                    DoLoad(n);
-                    if (op != null) op.done = true;
-                }
+                LoadPending();
                 keysNow.Clear();
             }
             finally { inFrame = false; inGUI = false; }
+        }
+
+        static void LoadPending()
+        {
+            if (pendingLoad == null) return;
+            string n = pendingLoad; var op = pendingAsync;
+            pendingLoad = null; pendingAsync = null;
+            DoLoad(n);
+            if (op != null) op.done = true;
         }
 
         static void Each(string message)
