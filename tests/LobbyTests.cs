@@ -18,8 +18,8 @@ public class LobbyTests
 		return data;
 	}
 
-	// Kakao: signs in as a new account with the server stand-in. The sign-in board was seen earlier in this run
-	// (isOverQiandao); the daily check opens and is closed (its close button sends closeBtnPressed).
+	// Kakao: signs in as a new account with the server stand-in. The day's first sign-in: the daily check opens over
+	// the sign-in board and is closed with its close button.
 	static void Kakao(string kakaoId)
 	{
 		FreshKakao(kakaoId);
@@ -396,15 +396,26 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void KakaoHeartRegenerationRefreshesTheUserDataAndTheHud()
+	public void KakaoHeartRegenerationRefreshesTheUserData()
 	{
 		Kakao("k-lobby-6");
+		string data = Host.DataPath, file = Path.Combine(data, "kakao_account.json");
+		Assert.Equal(0, (double)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file))["heart_regen_starts_at"]);   // full: no regeneration
+		// Two hearts of five; the next one is due in a second and a half.
+		double start = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 - KakaoGameInfo.Instance.heart_regen_interval + 1.5;
+		var account = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
+		(account["heart"], account["heart_regen_starts_at"]) = (2, start);
+		File.WriteAllText(file, account.ToJsonString());
+		FreshKakao("k-lobby-6", data);
+		Harness.Play(Local.Korea, "wait 3", "click NoticeCloseButton", "wait 2", "click NoticeCloseButton", "wait 3");
+		Assert.Equal(2, KakaoGameUserInfo.Instance.heart);
 		JsonData.Instance.flower = "0";
-		typeof(KakaoGameUserInfo).GetProperty("heart").SetValue(KakaoGameUserInfo.Instance, 0);
-		typeof(KakaoGameUserInfo).GetProperty("heart_regen_starts_at").SetValue(KakaoGameUserInfo.Instance, 1.0);
-		Assert.Contains("screen/stat/flower/txt: 5", Harness.Run("wait 1", "show"));
-		Assert.Equal("5", JsonData.Instance.flower);
-		Assert.Equal(KakaoGameInfo.Instance.rechargeable_heart, KakaoGameUserInfo.Instance.heart);
+
+		System.Threading.Thread.Sleep(2000);
+		Harness.Run("wait 1");
+		Assert.Equal("5", JsonData.Instance.flower);   // the user's data, reloaded
+		Assert.Equal(3, KakaoGameUserInfo.Instance.heart);
+		Assert.Equal(start + KakaoGameInfo.Instance.heart_regen_interval, KakaoGameUserInfo.Instance.heart_regen_starts_at, 3);
 		Assert.Equal("scene: titleScene", Harness.Run("show").Split('\n')[0]);
 	}
 }

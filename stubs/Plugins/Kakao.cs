@@ -1,7 +1,7 @@
 // Stand-in for the Kakao SDK (KakaoNativeExtension, KakaoResponseHandler, KakaoGameInfo, KakaoGameUserInfo,
 // KakaoGameFriends; global namespace): a sign-in service with one local account. User id and nickname come from
 // the settings KAKAO_USER_ID / KAKAO_NICKNAME (defaults "1001" / "player"); its tokens, private and public data,
-// hearts, exp, best score and the times messages were sent persist in <Host.DataPath>/kakao_account.json.
+// hearts (regenerating below rechargeable_heart from heart_regen_starts_at), exp, best score and the times messages were sent persist in <Host.DataPath>/kakao_account.json.
 // Game info and the friends come from kakao_data.json beside this assembly. Callbacks arrive on the next frame.
 using System;
 using System.Collections.Generic;
@@ -234,8 +234,8 @@ public class KakaoNativeExtension
 			u.profile_image_url = "";
 			u.message_blocked = false;
 			u.exp = a.exp;
-			u.heart = a.heart;
-			u.heart_regen_starts_at = 0;   // hearts are never spent here, so none regenerate
+			u.heart = a.RegenerateHearts();
+			u.heart_regen_starts_at = a.heart_regen_starts_at;
 			u.server_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 			u.publicData = a.public_data;
 			u.privateData = a.private_data;
@@ -378,6 +378,8 @@ internal sealed class KakaoAccount
 	public byte[] private_data { get; set; }
 	public byte[] public_data { get; set; }
 	public int heart { get; set; }
+	/// <summary>Unix seconds from which the next heart regenerates; 0 at or above rechargeable_heart.</summary>
+	public double heart_regen_starts_at { get; set; }
 	public int exp { get; set; }
 	public int best_score { get; set; }
 	public Dictionary<string, long> last_message_sent_at { get; set; } = new Dictionary<string, long>();
@@ -404,6 +406,24 @@ internal sealed class KakaoAccount
 		a.nickname = Setting("KAKAO_NICKNAME", "player");
 		if (a.last_message_sent_at == null) a.last_message_sent_at = new Dictionary<string, long>();
 		return a;
+	}
+
+	/// <summary>Below rechargeable_heart, one heart for each heart_regen_interval elapsed since heart_regen_starts_at (up to
+	/// rechargeable_heart), the start moving on by as many intervals; a start is set when there is none. Saved.</summary>
+	internal int RegenerateHearts()
+	{
+		KakaoData.GameInfo g = KakaoData.Get().game_info;
+		double now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
+		if (heart < g.rechargeable_heart && heart_regen_starts_at == 0) heart_regen_starts_at = now;
+		else if (heart < g.rechargeable_heart)
+		{
+			int regenerated = Math.Min(g.rechargeable_heart - heart, (int)((now - heart_regen_starts_at) / g.heart_regen_interval));
+			heart += regenerated;
+			heart_regen_starts_at += regenerated * g.heart_regen_interval;
+		}
+		if (heart >= g.rechargeable_heart) heart_regen_starts_at = 0;
+		Save();
+		return heart;
 	}
 
 	internal void Save()
