@@ -67,9 +67,10 @@ namespace Example
 		static object Arg(GameObject go, string method, string arg)
 		{
 			foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>(true))
-				foreach (var m in mb.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-					if (mb.gameObject == go && m.Name == method && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsPrimitive)
-						return Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
+				if (mb.gameObject == go)
+					foreach (var m in mb.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+						if (m.Name == method && m.GetParameters() is var ps && ps.Length == 1 && ps[0].ParameterType.IsPrimitive)
+							return Convert.ChangeType(arg, ps[0].ParameterType, CultureInfo.InvariantCulture);
 			return arg;
 		}
 

@@ -400,10 +400,10 @@ public class LobbyTests
 	{
 		Kakao("k-lobby-6");
 		string data = Host.DataPath, file = Path.Combine(data, "kakao_account.json");
-		Assert.Equal(0, (double)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file))["heart_regen_starts_at"]);   // full: no regeneration
+		var account = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
+		Assert.Equal(0, (double)account["heart_regen_starts_at"]);   // full: no regeneration
 		// Two hearts of five; the next one is due in a second and a half.
 		double start = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 - KakaoGameInfo.Instance.heart_regen_interval + 1.5;
-		var account = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
 		(account["heart"], account["heart_regen_starts_at"]) = (2, start);
 		File.WriteAllText(file, account.ToJsonString());
 		FreshKakao("k-lobby-6", data);

@@ -414,9 +414,9 @@ internal sealed class KakaoAccount
 	{
 		KakaoData.GameInfo g = KakaoData.Get().game_info;
 		double now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
-		if (heart < g.rechargeable_heart && heart_regen_starts_at == 0) heart_regen_starts_at = now;
-		else if (heart < g.rechargeable_heart)
+		if (heart < g.rechargeable_heart)
 		{
+			if (heart_regen_starts_at == 0) heart_regen_starts_at = now;
 			int regenerated = Math.Min(g.rechargeable_heart - heart, (int)((now - heart_regen_starts_at) / g.heart_regen_interval));
 			heart += regenerated;
 			heart_regen_starts_at += regenerated * g.heart_regen_interval;
