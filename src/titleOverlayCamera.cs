@@ -301,6 +301,7 @@ public class titleOverlayCamera : MovieClipOverlayCameraBehaviour
 	
 	void showRankChangeView()
 	{
+		titleNGUIManager.closeBtnPressed();
 		page=5;
 		
 		popBack();

@@ -8,7 +8,8 @@ using Xunit;
 using static Harness;
 
 // The game scene in Kakao mode against the shared server stand-in: consumables bought in the lobby with the server's
-// bananas are spent one each through ItemUpdate (G1, T4), and the results go to Kakao and the server (G11).
+// bananas are spent one each through ItemUpdate (G1, T4), and the results go to Kakao and the server (G11); back in the lobby a
+// friend passed in the run is shown, else the exchange page opens.
 public class KakaoGameTests
 {
 	static readonly string[] Login = { "wait 2", "click KakaoLoginButton", "step", "click ServiceToggle", "click PersonalToggle", "click AgreeButton",
@@ -60,6 +61,23 @@ public class KakaoGameTests
 		Assert.Equal(GlobalData.TOTAL_PLAY_SCORE, (int)JsonNode.Parse(File.ReadAllText(Path.Combine(data, "kakao_account.json")))["best_score"]);
 		lock (Harness.Server.Gate)
 			Assert.Contains(Harness.Server.Logs, l => l.KakaoNo == "k-result" && l.Type == LogType.GamePlay && l.Comment == GlobalData.TOTAL_PLAY_SCORE.ToString());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ARunThatPassesAFriendOpensThePassViewOnReturnAndOneThatPassesNoOneTheExchange()
+	{
+		Lobby("k-run-pass", "0");
+		string shown = Harness.Run("tap m_start/startBT", "wait 200", "click But_Return", "wait 3", "show");
+		Assert.Contains("label UI Root/PassRankView/Another/label_name: Minji", shown);
+		Assert.DoesNotContain("MainExchange", shown);
+		string bananas = ServerUser("k-run-pass").Banana;
+		Harness.Run("click ProudButton", "step", "click button_ok", "wait 3");
+		Assert.Equal(int.Parse(bananas) + 100, int.Parse(ServerUser("k-run-pass").Banana));
+
+		shown = Harness.Run("click button_ok", "step", "tap m_start/startBT", "wait 200", "click But_Return", "wait 3", "show");
+		Assert.Contains("UI Root/MainExchange(Clone)/But_Exchange", shown);
+		Assert.DoesNotContain("PassRankView", shown);
 		Assert.Empty(Host.Exceptions);
 	}
 }
