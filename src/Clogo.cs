@@ -345,6 +345,7 @@ public class Clogo : MonoBehaviour {
 	}
 	void onGameUserInfoError(string status, string message) {
 		Debug.Log ("onGameUserInfoError Error! status : " + status + ", message : " + message);
+		kakaoLoginViewVisible(true);
 	}
 	#endregion
 	

@@ -116,7 +116,7 @@ public class GlobalFunction : MonoBehaviour {
 	
 	public DateTime ConvertToDateTime(double value){
 		DateTime day = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-		day = day.AddTicks((long)value);
+		day = day.AddSeconds(value);
 		return day;
 	}
 	
@@ -125,7 +125,7 @@ public class GlobalFunction : MonoBehaviour {
 		
 		foreach( string dataString in stringArray )
 		{
-			stringBuilder.AppendFormat( string.Format("{0}, \n", dataString) );
+			stringBuilder.Append( string.Format("{0}, \n", dataString) );
 		}
 		
 		Debug.Log(string.Format("{0} == {1}", title, stringBuilder.ToString()));

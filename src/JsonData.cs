@@ -110,7 +110,7 @@ public class JsonData : MonoBehaviour
         name = GlobalFunction.Instance.decrypted3Des(root[JsonCommon.User.name].Value.ToString());
 		
         long lastLoginTmp = long.Parse(root[JsonCommon.User.lastLogin].Value.ToString());
-        if (lastLoginTmp.ToString().Contains("000") && lastLoginTmp.ToString().Length == 13)
+        if (lastLoginTmp.ToString().Length == 13)
         {
             lastLoginTmp /= 1000;
         }
@@ -124,7 +124,7 @@ public class JsonData : MonoBehaviour
         {
             long tmp = 0;
             long.TryParse(withdraw, out tmp);
-            if (tmp.ToString().Contains("000") && tmp.ToString().Length == 13)
+            if (tmp.ToString().Length == 13)
             {
                 tmp /= 1000;
             }
@@ -133,7 +133,7 @@ public class JsonData : MonoBehaviour
 
         long regDateTmp = long.Parse(root[JsonCommon.User.regDate].Value.ToString());
 
-        if (regDateTmp.ToString().Contains("000") && regDateTmp.ToString().Length == 13)
+        if (regDateTmp.ToString().Length == 13)
         {
             regDateTmp /= 1000;
         }
@@ -359,14 +359,14 @@ public class JsonData : MonoBehaviour
 			this.level2 = item[JsonCommon.Item.level2].Value.ToString();
 
             long tmpRegDate = long.Parse(item[JsonCommon.Item.regDate].Value.ToString());
-            if (tmpRegDate.ToString().Contains("000") && tmpRegDate.ToString().Length == 13)
+            if (tmpRegDate.ToString().Length == 13)
             {
                 tmpRegDate /= 1000;
             }
             this.regDate = tmpRegDate.ToString();
 
             long tmpModDate = long.Parse(item[JsonCommon.Item.modDate].Value.ToString());
-            if (tmpModDate.ToString().Contains("000") && tmpModDate.ToString().Length == 13)
+            if (tmpModDate.ToString().Length == 13)
             {
                 tmpModDate /= 1000;
             }
@@ -418,7 +418,7 @@ public class JsonData : MonoBehaviour
                 if (inviteTmpString != null && inviteTmpString.Length > 0)
                 { Int64.TryParse(inviteTmpString, out inviteTmp); }
 
-                if (inviteTmpString.Contains("000") && inviteTmpString.Length == 13)
+                if (inviteTmpString.Length == 13)
                 {
                     inviteTmp /= 1000;
                 }
@@ -454,7 +454,7 @@ public class JsonData : MonoBehaviour
             if (inviteTmpString != null && inviteTmpString.Length > 0)
             { Int64.TryParse(inviteTmpString, out inviteTmp); }
 
-            if (inviteTmpString.Contains("000") && inviteTmpString.Length == 13)
+            if (inviteTmpString.Length == 13)
             {
                 inviteTmp /= 1000;
             }
@@ -466,7 +466,7 @@ public class JsonData : MonoBehaviour
             if (acceptTmpString != null && acceptTmpString.Length > 0)
             { Int64.TryParse(acceptTmpString, out acceptTmp); }
 
-            if (acceptTmpString.Contains("000") && acceptTmpString.Length == 13)
+            if (acceptTmpString.Length == 13)
             {
                 acceptTmp /= 1000;
             }	
@@ -526,21 +526,21 @@ public class JsonData : MonoBehaviour
             this.contents = notice[JsonCommon.Notice.contents].Value.ToString();
 
             long regDateTmp = long.Parse(notice[JsonCommon.Notice.regDate].Value.ToString());
-            if (regDateTmp.ToString().Contains("000") && regDateTmp.ToString().Length == 13)
+            if (regDateTmp.ToString().Length == 13)
             {
                 regDateTmp /= 1000;
             }
             this.regDate = regDateTmp.ToString();
 
             long startDateTmp = long.Parse(notice[JsonCommon.Notice.startDate].Value.ToString());
-            if (startDateTmp.ToString().Contains("000") && startDateTmp.ToString().Length == 13)
+            if (startDateTmp.ToString().Length == 13)
             {
                 startDateTmp /= 1000;
             }
             this.startDate = startDateTmp.ToString();
 
             long endDateTmp = long.Parse(notice[JsonCommon.Notice.endDate].Value.ToString());
-            if (endDateTmp.ToString().Contains("000") && endDateTmp.ToString().Length == 13)
+            if (endDateTmp.ToString().Length == 13)
             {
                 endDateTmp /= 1000;
             }

@@ -43,7 +43,7 @@ public class UserUpdate : MonoBehaviour {
 	}
 	
 	// Private data: SaveData fields, itemData = [characters, items, weapons], flower, coin, banana,
-	// as Base64 of the JSON (Clogo logs it through showArrayLog, whose AppendFormat throws on braces)
+	// as Base64 of the JSON
 	public string getPrivateData(){
 		
 		JsonData data = JsonData.Instance;

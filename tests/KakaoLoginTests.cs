@@ -118,5 +118,27 @@ public class KakaoLoginTests
 		Assert.True(Array.IndexOf(logs, LogType.ReJoin) < Array.IndexOf(logs, LogType.WithDrawCancel) && logs.Contains(LogType.ReJoin));
 		Assert.Contains(Notice1, shown);
 		Assert.Empty(Host.Exceptions);
+
+		// A withdrawal time in milliseconds is read as such whatever its digits.
+		FreshKakao("k-rejoin-ms");
+		Withdrawing("k-rejoin-ms", DateTimeOffset.UtcNow);
+		lock (Harness.Server.Gate) ServerUser("k-rejoin-ms").Withdraw = 1699999123456;
+		Assert.Contains(Alert(Localized.Instance.WITHDRAW_REQUEST), Harness.Play(Local.Korea, Login));
+	}
+
+	[Fact]
+	public void LosingTheKakaoSessionBeforeTheUserInfoLoadsShowsTheLoginAgain()
+	{
+		FreshKakao("k-userinfo");
+		var log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try {
+			Harness.Play(Local.Korea, Login.Take(6).ToArray());
+			for (int i = 0; i < 300 && !log.ToString().Contains("\nonGameInfoComplete"); i++) Harness.Run("step");
+		} finally { Console.SetOut(console); }
+		KakaoNativeExtension.Instance.updateTokenCache(null, null);
+		Assert.Contains("KakaoLoginButton", Harness.Run("wait 1", "show"));
+		Assert.Contains(Notice1, Harness.Run("click KakaoLoginButton", "step", "click AgreeButton", "wait 3", "show"));
 	}
 }
