@@ -153,7 +153,7 @@ public class Cchar : MonoBehaviour {
 		if (isJump) {
 			Vector3 temp = rigidbody.velocity;
 			// A falling body swaps the rising clip for the looping down clip.
-			if (temp.y < 0) {
+			if (temp.y < 0 && !animation.IsPlaying (myName + "down")) {
 				playAni ("down",WrapMode.Loop,0.0f);
 			}
 		}

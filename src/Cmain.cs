@@ -1124,7 +1124,7 @@ public class Cmain : MonoBehaviour {
 		
 		//char
 		Destroy(myChar.gameObject);
-		Destroy(mStage.gameObject);
+		if(mStage) Destroy(mStage.gameObject);
 		
 		initOffset();
 		initGameData();
@@ -1437,6 +1437,7 @@ public class Cmain : MonoBehaviour {
 	
 	public void playEffectLoop(AudioClip clip){
 		if(GlobalFunction.Instance.isEffect){
+			audio.clip = clip;
 			audio.loop = true;
 			audio.Play();
 		}

@@ -815,6 +815,7 @@ public class CmapControl : MonoBehaviour {
 		Vector3 pos = new Vector3 (0, 0, pz);
 
 		Transform _trans = (Transform)Instantiate (igloo, pos, Quaternion.identity); 
+		_trans.parent = _parent;
 	}
 
 	private void makeDomino (Transform _parent, float pz) {

@@ -410,15 +410,15 @@ public class myOverlayCamera : MovieClipOverlayCameraBehaviour {
 
 	private void PlayGameAagain( GameObject obj )
 	{
-		JsonData.Instance.totalPlay++;
-
 		if(int.Parse(JsonData.Instance.flower) > 0)
 		{
+			JsonData.Instance.totalPlay++;
 			JsonData.Instance.flower = (int.Parse(JsonData.Instance.flower)-1).ToString();
 		}
 		else
 		{
 			returnHome(null);
+			return;
 		}
 		
 		PlayerPrefsX.SetString(Define.LocalSaveData.PRIVATE_DATA, UserUpdate.Instance.getPrivateData());

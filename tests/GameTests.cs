@@ -413,8 +413,10 @@ public class GameTests
 		Harness.Run("click MainSuperworth/But_Close", "step");
 		Run("wait 130", "click But_OK", "step", "wait 3", "click Back");
 		JsonData.Instance.flower = "0";
+		int plays = JsonData.Instance.totalPlay;
 		string shown = Harness.Run("click But_Again", "wait 3", "show");
 		Assert.Equal(GlobalData.SCENE_NAME_TITLE, Host.CurrentScene);
+		Assert.Equal(plays, JsonData.Instance.totalPlay);
 		Assert.Contains("screen/stat/flower/txt: 0\n", shown);
 		Assert.Empty(Host.Exceptions.Select(e => e.ToString().Substring(0, System.Math.Min(400, e.ToString().Length))));
 	}
