@@ -76,8 +76,8 @@ public class Clist : MovieClipOverlayCameraBehaviour {
   		MovieClip bgBox = (MovieClip) mainMC.getChildByName ("bgBox");
   		bgBox.x = -10;
   		bgBox.y = -10;
-  		bgBox.scaleX = Screen.width/100;
-  		bgBox.scaleY = Screen.height/100;
+  		bgBox.scaleX = Screen.width/100f;
+  		bgBox.scaleY = Screen.height/100f;
 
   		mg = (MovieClip) bPannel.getChildByName("listMC");
   		

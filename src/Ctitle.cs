@@ -80,7 +80,7 @@ public class Ctitle : MonoBehaviour {
 		Gesture.onDownE+=OnDownE;
 		stage.gameObject.SetActive(true);
 		myUI.overlay.visible = true;
-		myList.enabled = false;
+		if(myList) myList.enabled = false;
 	}
 
 	public void bgPlay(){
@@ -341,6 +341,7 @@ public class Ctitle : MonoBehaviour {
 		if(isRefreshUserData)
 		{
 			this.myUI.displayState();
+			isRefreshUserData = false;
 		}
 		else
 		{

@@ -132,7 +132,7 @@ public class DailyCheckView : MonoBehaviour
 			
 			//Label - Count
 			GameObject goLabelCount = dailyCheckItem.transform.FindChild("label_count").gameObject;
-			goLabelCount.GetComponent<UILabel>().text = string.Format("X {0:n0}", dataCount);
+			goLabelCount.GetComponent<UILabel>().text = string.Format("X {0:n0}", int.Parse(dataCount));
 			
 			//ToggleButton - Receive
 			GameObject goButtonRecieve = dailyCheckItem.transform.FindChild("button_receive").gameObject;

@@ -41,10 +41,11 @@ public class InviteSendBtn : MonoBehaviour {
 				selectInvite = JsonData.Instance.inviteList[i];
 				long MessageTargetId = long.Parse(friend.userid);
 				MessageTargetId *= -1;
-				if(selectInvite.targetKakaoNo == friendUserid)
+				if(selectInvite.targetKakaoNo == MessageTargetId.ToString())
 				{
 					break;
 				}
+				selectInvite = null;
 			}
 			
 			if(!friend.supportedDevice)
@@ -52,7 +53,7 @@ public class InviteSendBtn : MonoBehaviour {
 				GameObject ad = GlobalFunction.Instance.findAlertView();
 				ad.GetComponent<AlertView>().showAlertView(AlertViewStyle.Not_Supported_Device, alertViewClickButtonIndex);
 			}
-			else if(JsonData.Instance.inviteList.Count > 0 && selectInvite.inviteDate != 0)
+			else if(selectInvite != null && selectInvite.inviteDate != 0)
 			{
 				GameObject ad = GlobalFunction.Instance.findAlertView();
 				ad.GetComponent<AlertView>().showAlertView(AlertViewStyle.Send_Invite_Yet, alertViewClickButtonIndex);

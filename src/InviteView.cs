@@ -126,7 +126,7 @@ public class InviteView : MonoBehaviour
 
 					double checkTime = GlobalFunction.Instance.ConvertToTimestamp(DateTime.Now) - selectInvite.inviteDate - KakaoGameInfo.Instance.invitation_interval;
 					checkTime *= (-1);
-					goSendBtn.GetComponent<UIToggle>().value = false;
+					if(checkTime > 0) goSendBtn.GetComponent<UIToggle>().value = false;
 					break;
 				}
 			}
@@ -182,7 +182,7 @@ public class InviteView : MonoBehaviour
 						
 						double checkTime = GlobalFunction.Instance.ConvertToTimestamp(DateTime.Now) - selectInvite.inviteDate - KakaoGameInfo.Instance.invitation_interval;
 						checkTime *= (-1);
-						goSendBtn.GetComponent<UIToggle>().value = false;
+						if(checkTime > 0) goSendBtn.GetComponent<UIToggle>().value = false;
 						break;
 					}
 				}

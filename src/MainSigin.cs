@@ -171,15 +171,15 @@ public class MainSigin : MonoBehaviour
 			PlayerPrefsX.SetString (Define.LocalSaveData.PRIVATE_DATA, UserUpdate.Instance.getPrivateData ());
 			break;
 		}
-		// Picks the position to mark, normally the count of leading claimed slots. When the first
-		// slot is still open after skips, it uses the saved claim count plus skips instead; flags
-		// 0_0_0, siginRewardNum 0 and clickNum 1 give position 1.
+		// Picks the position to mark, normally the count of leading claimed slots. After skips it
+		// uses the saved claim count plus skips instead; flags 0_0_0, siginRewardNum 0 and
+		// clickNum 1 give position 1.
 		int intnn = 0;
 		for(int i = 0 ; i < 3; i++){
 			if(rewardIsGet[i] != 0)
 				intnn++;
 			else{
-				if(rewardIsGet[0] == 0 && clickNum != 0){
+				if(clickNum != 0){
 					intnn = (Manager.instance.pd.siginRewardNum+clickNum);
 				}
 				break;

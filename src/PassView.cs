@@ -52,6 +52,7 @@ public class PassView : MonoBehaviour
 		if (www.error != null || uid.Equals(string.Empty))
 		{
 			Debug.LogError("load failed");
+			www.Dispose();
 		}
 		else
 		{

@@ -37,6 +37,7 @@ public class RankingProfileImg : MonoBehaviour {
 		{
 			//异常后，加载取得的默认图片
 			gameObject.GetComponent<UITexture>().mainTexture = Resources.Load("KakaoUI/Ranking/Profilebox") as Texture2D;
+			www.Dispose();
 		}
 		else
 		{

@@ -329,7 +329,7 @@ public class Ustart
         {
             JsonData.Item ji = JsonData.Instance.arrayHaveCharacter[i];
             if (ji == null) continue;
-            if (JsonData.Instance.curCharacter.Equals(ji.itemCode))
+            if (("A000" + (charshowNum + 1)).Equals(ji.itemCode))
             {
                 levelUpPriceB = int.Parse(ji.level1);
                 levelUpPriceP = int.Parse(ji.level2);
@@ -356,7 +356,7 @@ public class Ustart
                 {
                     if (JsonData.Instance.loginMode == LoginMode.Kakao)
                     {
-                        ItemWithMoneyUpdate.Instance.itemWithMoneyUpdate(JsonData.Instance.curCharacter, lev + 1, levelUpPriceP, itemWithMoneyUpdateComplete, itemWithMoneyUpdateError);
+                        ItemWithMoneyUpdate.Instance.itemWithMoneyUpdate(itemCode, lev + 1, levelUpPriceP, itemWithMoneyUpdateComplete, itemWithMoneyUpdateError);
                     }
                     else if (JsonData.Instance.loginMode == LoginMode.China)
                     {
@@ -408,7 +408,7 @@ public class Ustart
                 {
                     if (JsonData.Instance.loginMode == LoginMode.Kakao)
                     {
-                        ItemWithMoneyUpdate.Instance.itemWithMoneyUpdate(JsonData.Instance.curCharacter, levelUpPriceB, lev + 1, itemWithMoneyUpdateComplete, itemWithMoneyUpdateError);
+                        ItemWithMoneyUpdate.Instance.itemWithMoneyUpdate(itemCode, levelUpPriceB, lev + 1, itemWithMoneyUpdateComplete, itemWithMoneyUpdateError);
                     }
                     else if (JsonData.Instance.loginMode == LoginMode.China)
                     {
@@ -485,7 +485,7 @@ public class Ustart
                         }
                     }
                     PlayerPrefsX.SetString(Define.LocalSaveData.PRIVATE_DATA, UserUpdate.Instance.getPrivateData());
-                    displayCharInfo(JsonData.Instance.curCharacterIntValue);
+                    displayCharInfo(charshowNum);
                     mparent.displayState();
                     setItem();
                 }
@@ -675,7 +675,7 @@ public class Ustart
     private void itemWithMoneyUpdateComplete()
     {
         Debug.Log("itemWithMoneyUpdateComplete Success!");
-        displayCharInfo(JsonData.Instance.curCharacterIntValue);
+        displayCharInfo(charshowNum);
         mparent.displayState();
         setItem();
     }

@@ -335,6 +335,12 @@ public class LobbyTests
 		Assert.Contains("m_start/i0/txt: 1", shown);
 		Assert.Contains("screen/stat/banana/txt: 800", shown);
 		Assert.Empty(Host.Exceptions);
+
+		// The character shown is the one upgraded, with its own other level.
+		(Item("A0002").level1, Item("A0002").level2, JsonData.Instance.banana) = ("1", "1", "2000");
+		Harness.Run("tap m_start/choosePlayer/choosePlayerRightBT", "tap m_start/levUp_0", "wait 2", "tap m_start/levUp_1", "wait 2");
+		Assert.Equal(("2", "2"), (ServerItem("k-lobby-1", "A0002").Level1, ServerItem("k-lobby-1", "A0002").Level2));
+		Assert.Equal(("2", "1"), (ServerItem("k-lobby-1", "A0001").Level1, ServerItem("k-lobby-1", "A0001").Level2));
 	}
 
 	[Fact]
@@ -410,12 +416,19 @@ public class LobbyTests
 		Harness.Play(Local.Korea, "wait 3", "click NoticeCloseButton", "wait 2", "click NoticeCloseButton", "wait 3");
 		Assert.Equal(2, KakaoGameUserInfo.Instance.heart);
 		JsonData.Instance.flower = "0";
+		// By the refresh the account has run on almost a second interval: the heart after it is due 3 s later.
+		account = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(file));
+		account["heart_regen_starts_at"] = start - KakaoGameInfo.Instance.heart_regen_interval + 3;
+		File.WriteAllText(file, account.ToJsonString());
 
 		System.Threading.Thread.Sleep(2000);
 		Harness.Run("wait 1");
 		Assert.Equal("5", JsonData.Instance.flower);   // the user's data, reloaded
 		Assert.Equal(3, KakaoGameUserInfo.Instance.heart);
-		Assert.Equal(start + KakaoGameInfo.Instance.heart_regen_interval, KakaoGameUserInfo.Instance.heart_regen_starts_at, 3);
+		Assert.Equal(start + 3, KakaoGameUserInfo.Instance.heart_regen_starts_at, 3);
 		Assert.Equal("scene: titleScene", Harness.Run("show").Split('\n')[0]);
+		System.Threading.Thread.Sleep(3000);
+		Harness.Run("wait 1");
+		Assert.Equal(4, KakaoGameUserInfo.Instance.heart);
 	}
 }
