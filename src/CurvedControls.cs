@@ -86,7 +86,7 @@ public class CurvedControls : MonoBehaviour {
 
         Transform manfirst = manArr[0] as Transform;
         if (manfirst.position.z < cam.position.z - 20) {
-            Transform maplast = mapArr[mapArr.Count - 1] as Transform;
+            Transform maplast = manArr[manArr.Count - 1] as Transform;
             manArr.Remove(manfirst);
             Vector3 pos0 = maplast.position;
             pos0.z += 20;

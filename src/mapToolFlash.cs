@@ -42,6 +42,14 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 		curLevel = 0;
 		
 		bool res = this.Load ("cellData.txt");
+		if(!res){
+			totalGRP.Clear();
+			for(int i = 0; i < 4; i ++){
+				ArrayList gArr = new ArrayList();
+				gArr.Add(new grpData());
+				totalGRP.Add(gArr);
+			}
+		}
 		makeCellButton ();
 		makeCells ();
 		makeItemBT ();
@@ -178,13 +186,14 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 		}
 		private void deleteData(){
 				ArrayList tArr = (ArrayList)(this.totalGRP[curLevel]);
+				if(tArr.Count == 0) return;
 				tArr.RemoveAt(curFocus);
-				saveData();
 				int len = tArr.Count;
 				if(curFocus > len - 1){
 						this.curFocus = len-1;
 				}
 				displayCell();
+				saveData();
 		}
 
 		private void saveData(){
@@ -220,6 +229,9 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 										}
 										if(cArr.Count > 0){
 												gd.cellsData = cArr;
+												if(saveMapString.EndsWith(";")){
+														saveMapString = saveMapString.Substring(0, saveMapString.Length - 1) + (j != tArr.Count - 1 ? "#" : "");
+												}
 										}else{
 										if(j != tArr.Count - 1){
 												saveMapString = saveMapString + "#";
@@ -438,6 +450,7 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 									grpData gd = new grpData();
 									if(subSubDatas[1] == string.Empty){
 										Debug.Log("noting");
+										gd.check = subSubDatas[0] != "0";
 									}else{
 										string[] cD = subSubDatas[1].Split(';');
 										ArrayList cArr = new ArrayList();

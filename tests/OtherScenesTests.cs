@@ -125,6 +125,16 @@ public class OtherScenesTests
 		});
 		Assert.Equal(shipped, File.ReadAllText(ShippedMap()));
 		Assert.Empty(Host.Exceptions);
+
+		// A data file it can't read: the editor starts from the empty levels.
+		InEditor(true, file =>
+		{
+			File.WriteAllText(file, "24");
+			Harness.Fresh(Local.China);
+			Example.Start.Boot(Local.China, "mapTool2");
+			Assert.Contains("gui button cell 0", Harness.Run("step 2", "show"));
+		});
+		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
@@ -163,6 +173,12 @@ public class OtherScenesTests
 			Assert.Contains("gui scrollbar 10", shown);
 			Assert.Equal(30, shown.Split('\n').Count(l => l == "screen/cell"));
 			Assert.Equal("10$1@&1@&1@&1@", File.ReadAllText(file));
+
+			// An item not yet placed ends no group; deleting a group leaves the next one's items.
+			Harness.Run("tap screen/itemBT[8]", "drag screen/item_8 620 610", "tap screen/itemBT[3]", "gui create new", "step");
+			Assert.Equal("10$1@8,1,4#1@&1@&1@&1@", File.ReadAllText(file));
+			Harness.Run("tap screen/itemBT[5]", "drag screen/item_5 620 580", "gui cell 0", "gui delete", "step");
+			Assert.Equal("10$1@5,1,5&1@&1@&1@", File.ReadAllText(file));
 		});
 		Assert.Empty(Host.Exceptions);
 	}
@@ -246,6 +262,7 @@ public class OtherScenesTests
 		Harness.Run("step 100");   // the camera runs on, and the tile it left behind moves to the front
 		Assert.Equal(-40f + 103 * 0.3f, GameObject.Find("CurvedCamera").transform.position.z, 1);
 		Assert.Equal(96f + 18, Host.Roots().Where(g => g.name == "land(Clone)").Max(g => g.transform.position.z));
+		Assert.Equal(110f + 20, Host.Roots().Where(g => g.name == "man(Clone)").Max(g => g.transform.position.z));
 		Assert.Empty(Host.Exceptions);
 	}
 

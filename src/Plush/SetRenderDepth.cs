@@ -25,6 +25,7 @@ namespace Plush {
 			SetRenderDepth setDepth = obj.GetComponent(typeof(SetRenderDepth)) as SetRenderDepth;
 			if(setDepth != null) {
 				setDepth.applyToChildren = recursive;
+				if(!recursive) setDepth.depth += depth;
 				setDepth.Apply();
 			}
 		}
