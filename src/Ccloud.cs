@@ -25,6 +25,6 @@ public class Ccloud : MonoBehaviour {
 	}
 
 	public void setMyMat(int num) {
-		renderer.material = (Material)Resources.Load ("cloud/cloud_" + num) as Material;
+		renderer.material = (Material)Resources.Load ("cloud/cloud_" + num);
 	}
 }

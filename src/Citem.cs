@@ -15,7 +15,7 @@ public class Citem : MonoBehaviour {
 		if (tLayer == 8 || tLayer == 0){
 			Vector3 tPos = transform.position;		
 			if (tObject.tag.Equals("slideOtc")){
-   				SphereCollider myCollider = (SphereCollider) transform.GetComponent<SphereCollider>();
+   				SphereCollider myCollider = transform.GetComponent<SphereCollider>();
   				myCollider.radius = 0.4f;
 				tPos.y = 0.8f;
 			} else {
