@@ -343,9 +343,9 @@ public class Cenemy : Cchar {
 		pos.z += 1f;
 		transform.position = pos;
 		
-		Vector3 pos2 = rigidbody.velocity;
-		pos2.x = 5;
-		rigidbody.velocity = pos2;
+		Vector3 vel = rigidbody.velocity;
+		vel.x = 5;
+		rigidbody.velocity = vel;
 		
 		eStep = -1;
 		main.destroyEnemy(transform);

@@ -173,13 +173,13 @@ public class myOverlayCamera : MovieClipOverlayCameraBehaviour {
 			pause.localPosition = new Vector3(0,0,-1);
 			pause.name = "MainPause";
 			
-			MainPause main = pause.GetComponent<MainPause>();
+			MainPause pauseUI = pause.GetComponent<MainPause>();
 			//点击回到主界面
-			UIEventListener.Get(main.But_main.gameObject).onClick = goHome;
+			UIEventListener.Get(pauseUI.But_main.gameObject).onClick = goHome;
 			//点击继续游戏
-			UIEventListener.Get(main.But_continue.gameObject).onClick = resumeClick;
+			UIEventListener.Get(pauseUI.But_continue.gameObject).onClick = resumeClick;
 			//点击设置
-			UIEventListener.Get(main.But_Setup.gameObject).onClick = OnSetup;
+			UIEventListener.Get(pauseUI.But_Setup.gameObject).onClick = OnSetup;
 
 		}
 	}
