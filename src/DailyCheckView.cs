@@ -1,7 +1,5 @@
-using System;
 using System.Text;
 using UnityEngine;
-using LitJson;
 
 public class DailyCheckView : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System;
 using System.Text.RegularExpressions;
 using System.Collections;
 using UnityEngine;
-using System.Collections.Generic;
 
 public class MainExchange : MonoBehaviour
 {

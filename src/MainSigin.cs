@@ -7,7 +7,6 @@
  * reach three.
  */
 using UnityEngine;
-using LitJson;
 
 public class MainSigin : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Umeng;
 
 public class Manager : MonoBehaviour
 {

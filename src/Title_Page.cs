@@ -1,7 +1,6 @@
 /*
  * Pages passed to TitleNGUIManager.initPage. Title_Page_DailyCheck is 0, the default value.
  */
-using System.Runtime.CompilerServices;
 
 public enum Title_Page : int
 {

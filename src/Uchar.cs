@@ -3,7 +3,6 @@ using System.Collections;
 
 using pumpkin.events;
 using pumpkin.display;
-using pumpkin.geom;
 using pumpkin.text;
 
 public class Uchar

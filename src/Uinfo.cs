@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-using pumpkin.events;
 using pumpkin.display;
-using pumpkin.geom;
 using pumpkin.text;
 
 public class Uinfo

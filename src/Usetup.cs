@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using pumpkin;
 using pumpkin.display;
 using pumpkin.text;
 

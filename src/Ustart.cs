@@ -1,9 +1,7 @@
 using UnityEngine;
-using pumpkin.events;
 using pumpkin.display;
 using System.Collections;
 using pumpkin.text;
-using pumpkin.geom;
 using System.Linq;
 using LitJson;
 using System;

@@ -7,12 +7,10 @@
  * game friends and uses the player's leaderboard rank to drive the daily check and rank-change
  * pages.
  */
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using pumpkin.text;
 using pumpkin.display;
-using pumpkin.events;
 using pumpkin.tween;
 
 using UnityEngine;
