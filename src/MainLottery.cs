@@ -121,7 +121,7 @@ public class MainLottery : MonoBehaviour
     }
     void SetReward()
     {
-        int rand = (int)UnityEngine.Random.Range(1, 101);
+        int rand = UnityEngine.Random.Range(1, 101);
         if(rand>=1&&rand<=20)//1.盾牌+5，概率20%
         {
             Reward.spriteName=rewardSpriteName[0];

@@ -109,7 +109,7 @@ public class Usetup
 		
 		private void makeBT(MovieClip _parent, string _name, int _id)
 		{
-				MovieClip mc = (MovieClip)_parent.getChildByName <MovieClip>(_name);
+				MovieClip mc = _parent.getChildByName <MovieClip>(_name);
 		  		CmyInstButton buf = new CmyInstButton(mc);
 		  		buf.id = _id;
 				buf.mh += new myHnd(btClick);

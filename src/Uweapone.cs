@@ -92,7 +92,7 @@ public class Uweapone {
 		int lev = 0;
 		for(int i = 0; i<JsonData.Instance.arrayHaveWeapon.Count; i++) {
 			Debug.Log("^^^^^^^^^^^^^^^^^^^^  ===  "+ JsonData.Instance.arrayHaveWeapon.Count);
-			JsonData.Item temp = (JsonData.Item)JsonData.Instance.arrayHaveWeapon[i];
+			JsonData.Item temp = JsonData.Instance.arrayHaveWeapon[i];
 			if( temp == null ) {
 				continue;
 			}
@@ -226,7 +226,7 @@ public class Uweapone {
 		if( id == 0 ) {
 			int temp = 0;
 			for(int i = 0; i<JsonData.Instance.arrayHaveWeapon.Count; i++) {
-				JsonData.Item temp1 = (JsonData.Item)JsonData.Instance.arrayHaveWeapon[i];
+				JsonData.Item temp1 = JsonData.Instance.arrayHaveWeapon[i];
 				if( temp1 == null ) {
 					continue;
 				}
@@ -302,7 +302,7 @@ public class Uweapone {
 			}
 		} else if (id == 3) {
 			for(int i = 0; i<JsonData.Instance.arrayHaveWeapon.Count; i++) {
-				JsonData.Item temp = (JsonData.Item)JsonData.Instance.arrayHaveWeapon[i];
+				JsonData.Item temp = JsonData.Instance.arrayHaveWeapon[i];
 				if( temp == null ) {
 					continue;
 				}
@@ -325,7 +325,7 @@ public class Uweapone {
 	
 	public void weaponBuyForChina(int level1) {
 		for(int i = 0; i<JsonData.Instance.arrayHaveWeapon.Count; i++) {
-			JsonData.Item temp = (JsonData.Item)JsonData.Instance.arrayHaveWeapon[i];
+			JsonData.Item temp = JsonData.Instance.arrayHaveWeapon[i];
 			if( temp == null ) {
 				continue;
 			}
@@ -342,7 +342,7 @@ public class Uweapone {
 
 	public void OneKeyLevelFull() {
 		for(int i = 0; i<JsonData.Instance.arrayHaveWeapon.Count; i++) {
-			JsonData.Item temp = (JsonData.Item)JsonData.Instance.arrayHaveWeapon[i];
+			JsonData.Item temp = JsonData.Instance.arrayHaveWeapon[i];
 			if( temp == null ) {
 				continue;
 			}
