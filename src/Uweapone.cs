@@ -87,7 +87,7 @@ public class Uweapone {
 		MovieClip gage_0 = mainMC.getChildByName<MovieClip>("gauge_0");
 		MovieClip gage_1 = mainMC.getChildByName<MovieClip>("gauge_1");
 
-		MovieClip oneKeyWclology = mainMC.getChildByName<MovieClip>("oneKeyUnlockWeaponBT");
+		MovieClip oneKeyBT = mainMC.getChildByName<MovieClip>("oneKeyUnlockWeaponBT");
 		
 		int lev = 0;
 		for(int i = 0; i<JsonData.Instance.arrayHaveWeapon.Count; i++) {
@@ -116,7 +116,7 @@ public class Uweapone {
 				
 				MovieClip lKindMC = levUpBT.getChildByName<MovieClip>("kind");
 				int lPrice = GlobalData.weaponUpgradePrice[JsonData.Instance.curWeaponIntValue, lev];
-				TextField tursery = levUpBT.getChildByName<TextField>("txt");
+				TextField priceTxt = levUpBT.getChildByName<TextField>("txt");
 				if( lPrice >= 0 ){
 					lKindMC.gotoAndStop(1);
 				} else {
@@ -124,17 +124,17 @@ public class Uweapone {
 					lPrice = lPrice * (-1);
 
 				}
-				tursery.text = lPrice+"";
+				priceTxt.text = lPrice+"";
 			} else {
 				levUpBT.visible = false;
 			}
 			choiceBT.visible = true;
-			oneKeyWclology.visible = true;
+			oneKeyBT.visible = true;
 		} else {
 			buyBT.visible = true;
 			levUpBT.visible = false;
 			choiceBT.visible = false;
-			oneKeyWclology.visible = false;
+			oneKeyBT.visible = false;
 
 			int wPrice = GlobalData.weaponPrice[JsonData.Instance.curWeaponIntValue];
 			if( wPrice < 0 ){
