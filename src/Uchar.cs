@@ -97,10 +97,10 @@ public class Uchar
 			buyBT.visible = true;
 			cur = 0;
 			
-			int nuMber = GlobalData.characterPrice[tempCurCharacter];
+			int price = GlobalData.characterPrice[tempCurCharacter];
 			TextField buyTxt = buyBT.getChildByName<TextField>("txt");
-			if(nuMber < 0)
-				nuMber *= -1;
+			if(price < 0)
+				price *= -1;
 		}
 		for(int i=0;i<JsonData.Instance.arrayHaveCharacter.Count;i++)
 		{
@@ -142,7 +142,7 @@ public class Uchar
 			}
 		}
 		MovieClip gaugeMC = mainMC.getChildByName<MovieClip>("gauge");
-		displayGauge(gaugeMC,(float)cur/30);
+		displayGauge(gaugeMC,(float)cur/GlobalData.CHARACTER_UPGRADE_MAX);
 		
 		TextField levText = mainMC.getChildByName<TextField>("lev");
 		levText.text = cur+"";
