@@ -290,12 +290,12 @@ public class Ustart
 
     void makeBT(MovieClip _parent, string _name, int _id)
     {
-        MovieClip aa = _parent.getChildByName<MovieClip>(_name);
-        Debug.Log(aa.name);
-        CmyInstButton a = new CmyInstButton(aa);
-        a.id = _id;
-        a.mh += new myHnd(btClick);
-        btArray.Add(a);
+        MovieClip mc = _parent.getChildByName<MovieClip>(_name);
+        Debug.Log(mc.name);
+        CmyInstButton bu = new CmyInstButton(mc);
+        bu.id = _id;
+        bu.mh += new myHnd(btClick);
+        btArray.Add(bu);
     }
 
     public void btClick(int id)
@@ -321,16 +321,16 @@ public class Ustart
 
         Debug.Log("id : " + id);
 
-        int levelUpPriceB = 0;
-        int levelUpPriceP = 0;
+        int curLevelB = 0;
+        int curLevelP = 0;
         for (int i = 0; i < JsonData.Instance.arrayHaveCharacter.Count; i++)
         {
             JsonData.Item ji = JsonData.Instance.arrayHaveCharacter[i];
             if (ji == null) continue;
             if (("A000" + (charshowNum + 1)).Equals(ji.itemCode))
             {
-                levelUpPriceB = int.Parse(ji.level1);
-                levelUpPriceP = int.Parse(ji.level2);
+                curLevelB = int.Parse(ji.level1);
+                curLevelP = int.Parse(ji.level2);
             }
         }
 
@@ -354,7 +354,7 @@ public class Ustart
                 {
                     if (JsonData.Instance.loginMode == LoginMode.Kakao)
                     {
-                        ItemWithMoneyUpdate.Instance.itemWithMoneyUpdate(itemCode, lev + 1, levelUpPriceP, itemWithMoneyUpdateComplete, itemWithMoneyUpdateError);
+                        ItemWithMoneyUpdate.Instance.itemWithMoneyUpdate(itemCode, lev + 1, curLevelP, itemWithMoneyUpdateComplete, itemWithMoneyUpdateError);
                     }
                     else if (JsonData.Instance.loginMode == LoginMode.China)
                     {
@@ -406,7 +406,7 @@ public class Ustart
                 {
                     if (JsonData.Instance.loginMode == LoginMode.Kakao)
                     {
-                        ItemWithMoneyUpdate.Instance.itemWithMoneyUpdate(itemCode, levelUpPriceB, lev + 1, itemWithMoneyUpdateComplete, itemWithMoneyUpdateError);
+                        ItemWithMoneyUpdate.Instance.itemWithMoneyUpdate(itemCode, curLevelB, lev + 1, itemWithMoneyUpdateComplete, itemWithMoneyUpdateError);
                     }
                     else if (JsonData.Instance.loginMode == LoginMode.China)
                     {
