@@ -8,7 +8,7 @@ using UnityEngine;
 public class MainDialog : MonoBehaviour {
     public enum Flag { MAINMISSION = 1, MAINEXCHANGE = 2 };
     public static MainDialog _instance;
-    Flag ff;
+    Flag curFlag;
     public Transform But_Close,But_OK;
     public UILabel info;
 
@@ -23,8 +23,8 @@ public class MainDialog : MonoBehaviour {
 
     public void SetInfo(string str,Flag flag) {
         info.text = str;
-        ff = flag;
-        switch (ff) {
+        curFlag = flag;
+        switch (curFlag) {
             case Flag.MAINMISSION: {
                 Destroy(MainMission._instance.gameObject);
             } break;
@@ -33,7 +33,7 @@ public class MainDialog : MonoBehaviour {
     }
 
     void Close(GameObject obj) {
-        switch (ff) {
+        switch (curFlag) {
             case Flag.MAINMISSION: {
                 // If a board still exists, this returns before the Destroy call below, so the
                 // dialog stays open.

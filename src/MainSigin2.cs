@@ -177,7 +177,7 @@ public class MainSigin2 : MonoBehaviour
 		// exists.
 		GlobalData.isShowSigin = false;
 		if(Manager._instance.pd.isXinshouPack == 0){
-			int orderID = Purchase.getCarrier();
+			int carrier = Purchase.getCarrier();
 			if(TitleNGUIManager._instance != null){
 				GlobalData.isOnMainSigin = false;
 				TitleNGUIManager._instance.closeBtnPressed();

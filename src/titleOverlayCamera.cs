@@ -537,31 +537,31 @@ public class titleOverlayCamera : MovieClipOverlayCameraBehaviour
 	public void displayState(){
 		MovieClip stat = overlay.getChildByName<MovieClip>("stat");
 		MovieClip flower = stat.getChildByName<MovieClip>("flower");
-		TextField tf1 = flower.getChildByName<TextField>("txt");
+		TextField flower_txt = flower.getChildByName<TextField>("txt");
 		MovieClip coin = stat.getChildByName<MovieClip>("coin");
 		TextField coin_txt = coin.getChildByName<TextField>("txt");
 		MovieClip banana = stat.getChildByName<MovieClip>("banana");
-		TextField tf2 = banana.getChildByName<TextField>("txt");
+		TextField banana_txt = banana.getChildByName<TextField>("txt");
 
 		if(JsonData.Instance.loginMode == LoginMode.Kakao)
 		{
-			tf1.text = JsonData.Instance.flower;
+			flower_txt.text = JsonData.Instance.flower;
 			coin_txt.text = JsonData.Instance.coin;
-			tf2.text = JsonData.Instance.banana;
+			banana_txt.text = JsonData.Instance.banana;
 			
 		}
 		else if(JsonData.Instance.loginMode == LoginMode.China)
 		{
 			JsonData.Instance.flower = JsonData.Instance.flower;
-			tf1.text = JsonData.Instance.flower;
+			flower_txt.text = JsonData.Instance.flower;
 			coin_txt.text = JsonData.Instance.coin;
-			tf2.text = JsonData.Instance.banana;
+			banana_txt.text = JsonData.Instance.banana;
 		}
 		else
 		{
-			tf1.text = "5";
+			flower_txt.text = "5";
 			coin_txt.text = "0";
-			tf2.text = "0";
+			banana_txt.text = "0";
 		}
 		
 	}
