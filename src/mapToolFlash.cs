@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using pumpkin.display;
-using pumpkin.events;
-using pumpkin.text;
 using System.IO;
 using System;
 
@@ -34,7 +32,7 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 				hCol = 24;
 				oCol = 24;
 				overlay = new MovieClip("mapTool2/mapEdit.swf:screen");
-				this.stage.addChild((DisplayObject)this.overlay);
+				this.stage.addChild(this.overlay);
 		cellArr = new ArrayList ();
 		obsArr = new ArrayList ();
 		totalGRP = new ArrayList ();
@@ -67,7 +65,7 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 					Debug.Log("change Col:" + this.totalCol);
 			}
 		
-		int isMove = 14;
+		int perColumn = 14;
 		ArrayList tArr = (ArrayList)(this.totalGRP[this.curLevel]);
 		for(int i = 0; i < tArr.Count; i ++){
 				grpData grp = (grpData)tArr[i];
@@ -77,8 +75,8 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 			else{
 				GUI.color = Color.white;
 			}
-			int groupCount= i/isMove;
-			Rect tR = new Rect(20 + groupCount * 150, 115+(i%isMove) * 45, 120, 40);
+			int groupCount= i/perColumn;
+			Rect tR = new Rect(20 + groupCount * 150, 115+(i%perColumn) * 45, 120, 40);
 			if(GUI.Button (tR, "cell "+i.ToString())){
 				curFocus = i;
 				this.displayCell();
@@ -269,10 +267,9 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 				File.WriteAllText("cellData.txt", saveMapString);
 		}
 		private void makeItemBT(){
-				float mgap = 0;
 				for(int i = 0; i < 21; i ++){
-				int isMove = i/7;
-						CmyButton itemBT = new CmyButton(overlay, "itemBT", 900+(105 * isMove) , 10 + (i%7) * 102);
+				int column = i/7;
+						CmyButton itemBT = new CmyButton(overlay, "itemBT", 900+(105 * column) , 10 + (i%7) * 102);
 						itemBT.id = i;
 						itemBT.itemBT.gotoAndStop(i+1);
 						itemBT.mh += new myHandler(this.onClickItem);
@@ -426,8 +423,7 @@ public class mapToolFlash :MovieClipOverlayCameraBehaviour{
 		Debug.Log("load");
 		try {
 			string line;
-			string path = string.Empty + fileName;
-			StreamReader theReader = new StreamReader(path, System.Text.Encoding.Default);
+			StreamReader theReader = new StreamReader(fileName, System.Text.Encoding.Default);
 			using (theReader) {
 				do {
 					line = theReader.ReadLine();
