@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using pumpkin.display;
 using pumpkin.events;
@@ -22,7 +21,7 @@ public class charOverlayCamera : MovieClipOverlayCameraBehaviour
 	{
 		btArray = new ArrayList();
 		overlay = new MovieClip ("gameUI/charStore.swf:screen");
-		this.stage.addChild ((DisplayObject)this.overlay);
+		this.stage.addChild (this.overlay);
 		MovieClip storeBT =overlay.getChildByName<MovieClip> ("storeBT");
 		MovieClip lankBT =overlay.getChildByName<MovieClip> ("lankBT");
 		have = overlay.getChildByName<MovieClip> ("have");
@@ -101,8 +100,8 @@ public class charOverlayCamera : MovieClipOverlayCameraBehaviour
 		MovieClip bgBox = this.popUp.getChildByName<MovieClip>("bgBox");
 		bgBox.alpha = 0.7f;
 		bgBox.y = bgBox.x = -10;
-		bgBox.scaleX = (int)UnityEngine.Screen.width/100;
-		bgBox.scaleY = (int)UnityEngine.Screen.height/100;
+		bgBox.scaleX = UnityEngine.Screen.width/100;
+		bgBox.scaleY = UnityEngine.Screen.height/100;
 		
 		MovieClip popBox = this.popUp.getChildByName<MovieClip>("popBox");
 		popBox.scaleX = popBox.scaleY = sx;
@@ -217,10 +216,10 @@ public class CmyButton{
 		public int id;
 		public CmyButton(MovieClip _parent, string _name, float x, float y){
 				itemBT = new MovieClip("mapTool2/mapEdit.swf:" + _name);
-				((DisplayObject)itemBT).x = x;
-				((DisplayObject)itemBT).y = y;
-				((EventDispatcher)itemBT).addEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(itemClick));
-				((DisplayObjectContainer)_parent).addChild((DisplayObject)itemBT);
+				itemBT.x = x;
+				itemBT.y = y;
+				itemBT.addEventListener(MouseEvent.CLICK, new EventDispatcher.EventCallback(itemClick));
+				_parent.addChild(itemBT);
 		}
 		public event myHandler mh;
 		private void itemClick(pumpkin.events.CEvent e){
@@ -236,25 +235,25 @@ public class CobsBT{
 		public int type;
 		public CobsBT(MovieClip _parent, string _name, float x, float y){
 				mBT = new MovieClip("mapTool2/mapEdit.swf:" + _name);
-				((DisplayObject)mBT).x = x;
-				((DisplayObject)mBT).y = y - ((DisplayObject)mBT).height;
-				((EventDispatcher)mBT).addEventListener(MouseEvent.MOUSE_DOWN,  new EventDispatcher.EventCallback(itemDown));
-				((EventDispatcher)mBT).addEventListener(MouseEvent.MOUSE_UP, new EventDispatcher.EventCallback(itemUp));
-				((DisplayObjectContainer)_parent).addChild((DisplayObject)mBT);
+				mBT.x = x;
+				mBT.y = y - mBT.height;
+				mBT.addEventListener(MouseEvent.MOUSE_DOWN,  new EventDispatcher.EventCallback(itemDown));
+				mBT.addEventListener(MouseEvent.MOUSE_UP, new EventDispatcher.EventCallback(itemUp));
+				_parent.addChild(mBT);
 		}
 		public event dOverHandler mh;
 		private void itemDown(pumpkin.events.CEvent e){
-				((DisplayObject)mBT).startDrag();
+				mBT.startDrag();
 					
 		}
 		private void itemUp(pumpkin.events.CEvent e){
 				//change pos
-			((DisplayObject)mBT).stopDrag();
+			mBT.stopDrag();
 				mh(this);
 		}
 		public void clear(){
-			((EventDispatcher)this.mBT).removeEventListener(MouseEvent.MOUSE_DOWN, new EventDispatcher.EventCallback(itemDown));
-				((EventDispatcher)this.mBT).removeEventListener(MouseEvent.MOUSE_UP, new EventDispatcher.EventCallback(itemUp));
-				((DisplayObject)mBT).parent.removeChild((DisplayObject)this.mBT);
+			this.mBT.removeEventListener(MouseEvent.MOUSE_DOWN, new EventDispatcher.EventCallback(itemDown));
+				this.mBT.removeEventListener(MouseEvent.MOUSE_UP, new EventDispatcher.EventCallback(itemUp));
+				mBT.parent.removeChild(this.mBT);
 		}
 }
