@@ -13,7 +13,7 @@ public class CcharEnd : MonoBehaviour {
 	/// Hashes of the states compared against the current layer-0 state in Update.
 	/// </summary>
 	public static int endState = Animator.StringToHash("base.ready");
-	public static int bFail = Animator.StringToHash("base.fail");
+	public static int failState = Animator.StringToHash("base.fail");
 	public static int dieState = Animator.StringToHash("base.fall");
 
 	AnimatorStateInfo state;
@@ -31,7 +31,7 @@ public class CcharEnd : MonoBehaviour {
 			{
 				_animator.SetBool("anyFlag", false);
 			}
-			else if(state.nameHash == bFail)
+			else if(state.nameHash == failState)
 			{
 				_animator.SetBool("anyFlag",false);
 			}
