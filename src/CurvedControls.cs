@@ -86,9 +86,9 @@ public class CurvedControls : MonoBehaviour {
 
         Transform manfirst = manArr[0] as Transform;
         if (manfirst.position.z < cam.position.z - 20) {
-            Transform maplast = manArr[manArr.Count - 1] as Transform;
+            Transform manlast = manArr[manArr.Count - 1] as Transform;
             manArr.Remove(manfirst);
-            Vector3 pos0 = maplast.position;
+            Vector3 pos0 = manlast.position;
             pos0.z += 20;
             manfirst.position = pos0;
             manArr.Add(manfirst);
