@@ -1,7 +1,6 @@
 /*
  * Integer codes for JSON data actions. UnKnown is 0, so an uninitialized value reads as UnKnown.
  */
-using System.Runtime.CompilerServices;
 
 public enum JsonAction : int
 {

@@ -2,7 +2,6 @@
  * Names Kakao SDK operations such as login, messaging, leaderboards and game-friend loading as
  * integer codes. Unknown is 0, so a default value reads as Unknown.
  */
-using System.Runtime.CompilerServices;
 
 public enum KakaoAction : int
 {

@@ -1,7 +1,6 @@
 /*
  * Message kinds as integers, with Unknown at 0 as the default.
  */
-using System.Runtime.CompilerServices;
 
 public enum KakaoMessageType : int
 {

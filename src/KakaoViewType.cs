@@ -1,7 +1,6 @@
 /*
  * View identifiers as integers, with Login at 0 as the default.
  */
-using System.Runtime.CompilerServices;
 
 public enum KakaoViewType : int
 {
