@@ -200,8 +200,6 @@ public class JsonData : MonoBehaviour
 												   JsonCommon.Item.itemCodeB0004, JsonCommon.Item.itemCodeC0001,
 												   JsonCommon.Item.itemCodeC0002, JsonCommon.Item.itemCodeC0003};
 	
-	private static Dictionary<string, int> cv;
-
     #region "Global"
 
     public string getItemCodeToString(string itemCode){
@@ -504,12 +502,12 @@ public class JsonData : MonoBehaviour
         int length = root.Count;
         for (int i = 0; i < length; i++)
         {
-            JSONNode invite = root[i];
-            if (invite == null)
+            JSONNode notice = root[i];
+            if (notice == null)
             { Debug.LogWarning("notice data is null"); }
             else
             {
-                NoticeList tmp = new NoticeList(invite);
+                NoticeList tmp = new NoticeList(notice);
                 noticeList.Add(tmp);
             }
         }
