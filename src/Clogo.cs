@@ -540,7 +540,7 @@ public class Clogo : MonoBehaviour {
 				string itemCode = JsonData.Instance.TotalItemCode[i];
 				
 				for(int j = 0; j < ReceiveDataTotal.Count; j++) {
-					JsonData.Item item = (JsonData.Item) ReceiveDataTotal[j];
+					JsonData.Item item = ReceiveDataTotal[j];
 					string user_itemCode = item.itemCode;
 					
 					// 보유된 아이템이라면 체크종료 하고 다음으로..
