@@ -106,27 +106,27 @@ public class PlayerData
 
 
 
-    private void setMissionInfo(int[] ii, string ss)
+    private void setMissionInfo(int[] missionInfo, string saved)
     {
-        string[] str = ss.Split('|');
-        for (int i = 0; i < str.Length; i++)
+        string[] parts = saved.Split('|');
+        for (int i = 0; i < parts.Length; i++)
         {
-            ii[i] = int.Parse(str[i]);
+            missionInfo[i] = int.Parse(parts[i]);
         }
     }
 
-    private string getMissionInfo(int[] ii)
+    private string getMissionInfo(int[] missionInfo)
     {
         string str = string.Empty;
-        for (int i = 0; i < ii.Length; i++)
+        for (int i = 0; i < missionInfo.Length; i++)
         {
             if (i == 0)
             {
-                str = str + ii[i];
+                str = str + missionInfo[i];
             }
             else
             {
-                str = str + "|" + ii[i];
+                str = str + "|" + missionInfo[i];
             }
         }
         return str;
